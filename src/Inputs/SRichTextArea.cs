@@ -1,0 +1,353 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Jalnovik.IxlaLix.Core.Inputs;
+using System.Globalization;
+using System.Linq.Expressions;
+
+namespace Jalnovik.IxlaLix.Inputs;
+
+public class SRichTextArea<T> : SRichInputBase
+{
+    private MudBlazor.MudInput<T>? mudComponentRef;
+
+    [Parameter]
+    public T? Value { get; set; }
+
+    [Parameter]
+    public bool Disabled { get; set; }
+
+    [Parameter]
+    public int? Counter { get; set; }
+
+    [Parameter]
+    public bool Error { get; set; }
+
+    [Parameter]
+    public string? ErrorText { get; set; }
+
+    [Parameter]
+    public Expression<Func<T>>? For { get; set; }
+
+    [Parameter]
+    public string? ErrorId { get; set; } = null;
+
+    [Parameter]
+    public string? HelperId { get; set; } = null;
+
+    [Parameter]
+    public int MaxLength { get; set; } = 524288;
+
+    [Parameter]
+    public string? Pattern { get; set; } = null;
+
+    [Parameter]
+    public bool Required { get; set; }
+
+    [Parameter]
+    public string? RequiredError { get; set; } = "Required";
+
+    [Parameter]
+    public object? Validation { get; set; }
+
+
+    [Parameter]
+    public MudBlazor.Adornment Adornment { get; set; } = MudBlazor.Adornment.None;
+
+    [Parameter]
+    public string? AdornmentIcon { get; set; } = null;
+
+    [Parameter]
+    public string? AdornmentText { get; set; } = null;
+
+    [Parameter]
+    public MudBlazor.Converter<T, string> Converter { get; set; } = new MudBlazor.Converter<T, string>();
+
+    [Parameter]
+    public CultureInfo? Culture { get; set; } = CultureInfo.InvariantCulture;
+
+    [Parameter]
+    public bool AutoFocus { get; set; }
+
+    [Parameter]
+    public bool AutoGrow { get; set; }
+
+    [Parameter]
+    public bool Clearable { get; set; }
+
+    [Parameter]
+    public string? Format { get; set; } = null;
+
+    [Parameter]
+    public string? HelperText { get; set; }
+
+    [Parameter]
+    public bool HelperTextOnFocus { get; set; }
+
+    [Parameter]
+    public bool Immediate { get; set; }
+
+    [Parameter]
+    public string? InputId { get; set; }
+
+    [Parameter]
+    public MudBlazor.InputMode InputMode { get; set; } = MudBlazor.InputMode.text;
+
+    [Parameter]
+    public MudBlazor.InputType InputType { get; set; } = MudBlazor.InputType.Text;
+
+    [Parameter]
+    public bool KeyDownPreventDefault { get; set; }
+
+    [Parameter]
+    public bool KeyUpPreventDefault { get; set; }
+
+    [Parameter]
+    public string? Label { get; set; }
+
+    [Parameter]
+    public int Lines { get; set; } = 3;
+
+    [Parameter]
+    public int MaxLines { get; set; } = 5;
+
+    [Parameter]
+    public bool OnlyValidateIfDirty { get; set; }
+
+    [Parameter]
+    public string? Placeholder { get; set; }
+
+    [Parameter]
+    public bool ReadOnly { get; set; }
+
+    [Parameter]
+    public bool TextUpdateSuppression { get; set; } = true;
+
+    [Parameter]
+    public bool FullWidth { get; set; }
+
+    [Parameter]
+    public MudBlazor.Typo Typo { get; set; }
+
+    [Parameter]
+    public string? AdornmentAriaLabel { get; set; } = null;
+
+    [Parameter]
+    public MudBlazor.Color AdornmentColor { get; set; } = MudBlazor.Color.Default;
+
+    [Parameter]
+    public string ClearIcon { get; set; } = """<path d="M0 0h24v24H0z" fill="none"/><path d="M19 6.41L17.59 5 12 10.59 6.41 5 5 6.41 10.59 12 5 17.59 6.41 19 12 13.41 17.59 19 19 17.59 13.41 12z"/>""";
+
+    [Parameter]
+    public MudBlazor.Size IconSize { get; set; } = MudBlazor.Size.Medium;
+
+    [Parameter]
+    public object? Tag { get; set; } = null;
+
+    [Parameter]
+    public bool ShrinkLabel { get; set; } = MudBlazor.MudGlobal.InputDefaults.ShrinkLabel;
+
+    [Parameter]
+    public MudBlazor.Margin Margin { get; set; } = MudBlazor.MudGlobal.InputDefaults.Margin;
+
+    [Parameter]
+    public bool Underline { get; set; } = true;
+
+    [Parameter]
+    public MudBlazor.Variant Variant { get; set; } = MudBlazor.MudGlobal.InputDefaults.Variant;
+
+    [Parameter]
+    public EventCallback<MouseEventArgs> OnAdornmentClick { get; set; }
+
+    [Parameter]
+    public EventCallback<FocusEventArgs> OnBlur { get; set; }
+
+    [Parameter]
+    public EventCallback<MouseEventArgs> OnClearButtonClick { get; set; }
+
+    [Parameter]
+    public EventCallback<ChangeEventArgs> OnInternalInputChanged { get; set; }
+
+    [Parameter]
+    public EventCallback<KeyboardEventArgs> OnKeyDown { get; set; }
+
+    [Parameter]
+    public EventCallback<KeyboardEventArgs> OnKeyUp { get; set; }
+
+    [Parameter]
+    public string? Style { get; set; } = null;
+
+    [Parameter]
+    public string? Class { get; set; } = null;
+
+    [Parameter(CaptureUnmatchedValues = true)]
+    public Dictionary<string, object?> UserAttributes { get; set; } = new Dictionary<string, object?>();
+
+    [Parameter]
+    public EventCallback<T?> ValueChanged { get; set; }
+
+    protected override void OnInitialized()
+    {
+        base.OnInitialized();
+
+        Style = string.IsNullOrEmpty(Style) ?
+            "min-width:80px; width: 100%":
+            $"min-width:80px; width: 100%; {Style}";
+    }
+
+    public override async Task SetParametersAsync(ParameterView parameters)
+    {
+        var marginWasSet = parameters.TryGetValue(nameof(Margin), out MudBlazor.Margin _);
+        var variantWasSet = parameters.TryGetValue(nameof(Variant), out MudBlazor.Variant _);
+
+        if (!marginWasSet)
+        {
+            Margin = UserUIPreferences.CurrentAppTheme.ElementDense
+                ? MudBlazor.Margin.Dense
+                : MudBlazor.Margin.Normal;
+        }
+        if (!variantWasSet)
+        {
+            Variant = MudBlazor.Variant.Outlined;
+        }
+
+        await base.SetParametersAsync(parameters).ConfigureAwait(false);
+    }
+
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    {
+        __builder.OpenComponent<SRichInputField>(0);
+        __builder.AddComponentParameter(1, nameof(SRichInputField.PrimaryText),
+            PrimaryText);
+        __builder.AddComponentParameter(2, nameof(SRichInputField.SecondaryText),
+            SecondaryText);
+        __builder.AddComponentParameter(3, nameof(SRichInputField.HintText),
+            HintText);
+        __builder.AddComponentParameter(4, nameof(SRichInputField.HintTextColor),
+            HintTextColor);
+        __builder.AddComponentParameter(5, nameof(SRichInputField.ShowDivider),
+            ShowDivider);
+        __builder.AddComponentParameter(6, nameof(SRichInputField.DisableRowBreakpoint),
+            DisableRowBreakpoint);
+        __builder.AddAttribute(7, nameof(SRichInputField.ChildContent),
+            (RenderFragment)(__builder2 =>
+            {
+                __builder2.OpenComponent<MudBlazor.MudInput<T>>(8);
+                __builder2.AddComponentParameter(9, nameof(MudBlazor.MudInput<T>.Value),
+                    Value);
+                __builder2.AddComponentParameter(10, nameof(MudBlazor.MudInput<T>.Counter),
+                    Counter);
+                __builder2.AddComponentParameter(11, nameof(MudBlazor.MudInput<T>.Error),
+                    Error);
+                __builder2.AddComponentParameter(12, nameof(MudBlazor.MudInput<T>.ErrorId),
+                    ErrorId);
+                __builder2.AddComponentParameter(13, nameof(MudBlazor.MudInput<T>.ErrorText),
+                    ErrorText);
+                __builder2.AddComponentParameter(14, nameof(MudBlazor.MudInput<T>.For),
+                    For);
+                __builder2.AddComponentParameter(15, nameof(MudBlazor.MudInput<T>.HelperId),
+                    HelperId);
+                __builder2.AddComponentParameter(16, nameof(MudBlazor.MudInput<T>.MaxLength),
+                    MaxLength);
+                __builder2.AddComponentParameter(17, nameof(MudBlazor.MudInput<T>.Pattern),
+                    Pattern);
+                __builder2.AddComponentParameter(18, nameof(MudBlazor.MudInput<T>.Required),
+                    Required);
+                __builder2.AddComponentParameter(19, nameof(MudBlazor.MudInput<T>.RequiredError),
+                    RequiredError);
+                __builder2.AddComponentParameter(20, nameof(MudBlazor.MudInput<T>.Validation),
+                    Validation);
+                __builder2.AddComponentParameter(21, nameof(MudBlazor.MudInput<T>.Adornment),
+                    Adornment);
+                __builder2.AddComponentParameter(22, nameof(MudBlazor.MudInput<T>.AdornmentIcon),
+                    AdornmentIcon);
+                __builder2.AddComponentParameter(23, nameof(MudBlazor.MudInput<T>.AdornmentText),
+                    AdornmentText);
+                __builder2.AddComponentParameter(24, nameof(MudBlazor.MudInput<T>.AutoFocus),
+                    AutoFocus);
+                __builder2.AddComponentParameter(25, nameof(MudBlazor.MudInput<T>.AutoGrow),
+                    AutoGrow);
+                __builder2.AddComponentParameter(26, nameof(MudBlazor.MudInput<T>.Clearable),
+                    Clearable);
+                __builder2.AddComponentParameter(27, nameof(MudBlazor.MudInput<T>.Culture),
+                    Culture);
+                __builder2.AddComponentParameter(28, nameof(MudBlazor.MudInput<T>.Disabled),
+                    Disabled);
+                __builder2.AddComponentParameter(29, nameof(MudBlazor.MudInput<T>.HelperText),
+                    HelperText);
+                __builder2.AddComponentParameter(30, nameof(MudBlazor.MudInput<T>.HelperTextOnFocus),
+                    HelperTextOnFocus);
+                __builder2.AddComponentParameter(31, nameof(MudBlazor.MudInput<T>.Immediate),
+                    Immediate);
+                __builder2.AddComponentParameter(32, nameof(MudBlazor.MudInput<T>.InputId),
+                    InputId);
+                __builder2.AddComponentParameter(33, nameof(MudBlazor.MudInput<T>.InputMode),
+                    InputMode);
+                __builder2.AddComponentParameter(34, nameof(MudBlazor.MudInput<T>.InputType),
+                    InputType);
+                __builder2.AddComponentParameter(35, nameof(MudBlazor.MudInput<T>.KeyDownPreventDefault),
+                    KeyDownPreventDefault);
+                __builder2.AddComponentParameter(36, nameof(MudBlazor.MudInput<T>.KeyUpPreventDefault),
+                    KeyUpPreventDefault);
+                __builder2.AddComponentParameter(37, nameof(MudBlazor.MudInput<T>.Label),
+                    Label);
+                __builder2.AddComponentParameter(38, nameof(MudBlazor.MudInput<T>.Lines),
+                    Lines);
+                __builder2.AddComponentParameter(39, nameof(MudBlazor.MudInput<T>.MaxLines),
+                    MaxLines);
+                __builder2.AddComponentParameter(40, nameof(MudBlazor.MudInput<T>.OnlyValidateIfDirty),
+                    OnlyValidateIfDirty);
+                __builder2.AddComponentParameter(41, nameof(MudBlazor.MudInput<T>.Placeholder),
+                    Placeholder);
+                __builder2.AddComponentParameter(42, nameof(MudBlazor.MudInput<T>.ReadOnly),
+                    ReadOnly);
+                __builder2.AddComponentParameter(43, nameof(MudBlazor.MudInput<T>.TextUpdateSuppression),
+                    TextUpdateSuppression);
+                __builder2.AddComponentParameter(44, nameof(MudBlazor.MudInput<T>.AdornmentAriaLabel),
+                    AdornmentAriaLabel);
+                __builder2.AddComponentParameter(45, nameof(MudBlazor.MudInput<T>.AdornmentColor),
+                    AdornmentColor);
+                __builder2.AddComponentParameter(46, nameof(MudBlazor.MudInput<T>.ClearIcon),
+                    ClearIcon);
+                // MudBlazor rich text fields are full width:
+                __builder2.AddComponentParameter(47, nameof(MudBlazor.MudInput<T>.FullWidth),
+                    true);
+                __builder2.AddComponentParameter(48, nameof(MudBlazor.MudInput<T>.IconSize),
+                    IconSize);
+                __builder2.AddComponentParameter(49, nameof(MudBlazor.MudInput<T>.Margin),
+                    Margin);
+                __builder2.AddComponentParameter(50, nameof(MudBlazor.MudInput<T>.ShrinkLabel),
+                    ShrinkLabel);
+                __builder2.AddComponentParameter(51, nameof(MudBlazor.MudInput<T>.Typo),
+                    Typo);
+                __builder2.AddComponentParameter(52, nameof(MudBlazor.MudInput<T>.Underline),
+                    Underline);
+                __builder2.AddComponentParameter(53, nameof(MudBlazor.MudInput<T>.Variant),
+                    Variant);
+                __builder2.AddComponentParameter(54, nameof(MudBlazor.MudInput<T>.Class),
+                    "s-rich-textfield " + Class);
+                __builder2.AddComponentParameter(55, nameof(MudBlazor.MudInput<T>.Style),
+                    Style);
+                __builder2.AddComponentParameter(56, nameof(MudBlazor.MudInput<T>.Tag),
+                    Tag);
+                __builder2.AddComponentParameter(57, nameof(MudBlazor.MudInput<T>.UserAttributes),
+                    UserAttributes);
+                __builder2.AddComponentParameter(58, nameof(MudBlazor.MudInput<T>.OnAdornmentClick),
+                    EventCallback.Factory.Create<MouseEventArgs>(this, OnAdornmentClick));
+                __builder2.AddComponentParameter(59, nameof(MudBlazor.MudInput<T>.OnBlur),
+                    EventCallback.Factory.Create<FocusEventArgs>(this, OnBlur));
+                __builder2.AddComponentParameter(60, nameof(MudBlazor.MudInput<T>.OnClearButtonClick),
+                    EventCallback.Factory.Create<MouseEventArgs>(this, OnClearButtonClick));
+                __builder2.AddComponentParameter(61, nameof(MudBlazor.MudInput<T>.OnInternalInputChanged),
+                    EventCallback.Factory.Create<ChangeEventArgs>(this, OnInternalInputChanged));
+                __builder2.AddComponentParameter(62, nameof(MudBlazor.MudInput<T>.OnKeyDown),
+                    EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyDown));
+                __builder2.AddComponentParameter(63, nameof(MudBlazor.MudInput<T>.OnKeyUp),
+                    EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyUp));
+                __builder2.AddComponentParameter(64, nameof(MudBlazor.MudInput<T>.ValueChanged),
+                    EventCallback.Factory.Create<T>(this, ValueChanged));
+                __builder2.AddComponentReferenceCapture(65, value => { mudComponentRef = (MudBlazor.MudInput<T>)value; });
+                __builder2.CloseComponent();
+            }));
+        __builder.CloseComponent();
+    }
+}
