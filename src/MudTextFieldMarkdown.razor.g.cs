@@ -8,7 +8,7 @@ namespace Jalnovik.IxlaLix.Inputs
     using Microsoft.AspNetCore.Components;
     #nullable restore
     #line 1 "MudTextFieldMarkdown.razor"
-    using IxlaLix.Markdown;
+    using global::IxlaLix.Markdown;
 
     #line default
     #line hidden

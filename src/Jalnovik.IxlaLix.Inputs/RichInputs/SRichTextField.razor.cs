@@ -25,7 +25,7 @@ public class SRichTextField<T> : SRichInputBase
     [Parameter] public Adornment Adornment { get; set; } = Adornment.None;
     [Parameter] public string AdornmentIcon { get; set; } = null;
     [Parameter] public string AdornmentText { get; set; } = null;
-    [Parameter] public Converter<T, string> Converter { get; set; } = new Converter<T, string>();
+    [Parameter] public MudBlazor.Converter<T, string> Converter { get; set; } = new MudBlazor.Converter<T, string>();
     [Parameter] public System.Globalization.CultureInfo Culture { get; set; } = System.Globalization.CultureInfo.InvariantCulture;
     [Parameter] public string Format { get; set; } = null;
     [Parameter] public InputMode InputMode { get; set; } = InputMode.text;

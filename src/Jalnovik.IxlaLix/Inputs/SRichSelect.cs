@@ -159,7 +159,7 @@ namespace Jalnovik.IxlaLix.Inputs
         /// in the field while U is the type of the binding and the type you want to use in your code.
         /// </summary>
         [Parameter]
-        public Converter<T, string> Converter { get; set; } = new();
+        public MudBlazor.Converter<T, string> Converter { get; set; } = new();
 
         /// <summary>
         /// Gets or sets the culture supplied to any parsing whithin the SelectInput component.

@@ -101,7 +101,7 @@ public class SRichDateRangePicker : SRichInputBase
     /// You may want to use this if you wish to add your own formatting to the Date string.
     /// </summary>
     [Parameter]
-    public Converter<DateTime?, string> Converter { get; set; } = new();
+    public MudBlazor.Converter<DateTime?, string> Converter { get; set; } = new();
 
     /// <summary>
     /// def.: CultureInfo.InvariantCulture; The culture (currency and decimal separators) to use on the input.
