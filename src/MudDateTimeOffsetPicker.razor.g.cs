@@ -184,7 +184,7 @@ namespace Jalnovik.IxlaLix.Inputs
 #line default
 #line hidden
 #nullable disable
-                    >(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => DateTimeBridge = __value, DateTimeBridge))));
+                    >(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, async __value => { DateTimeBridge = __value; await OnParametersSetAsync(); }, DateTimeBridge))));
                     __builder3.AddComponentReferenceCapture(17, (__value) => {
 #nullable restore
 #line 197 "MudDateTimeOffsetPicker.razor"
@@ -258,7 +258,7 @@ namespace Jalnovik.IxlaLix.Inputs
 #line default
 #line hidden
 #nullable disable
-                    >(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => TimeSpanBridge = __value, TimeSpanBridge))));
+                    >(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, async __value => { TimeSpanBridge = __value; await OnParametersSetAsync(); }, TimeSpanBridge))));
                     __builder3.AddComponentReferenceCapture(25, (__value) => {
 #nullable restore
 #line 203 "MudDateTimeOffsetPicker.razor"
@@ -326,7 +326,7 @@ namespace Jalnovik.IxlaLix.Inputs
 #line default
 #line hidden
 #nullable disable
-                        >(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => offsetMinutes = __value, offsetMinutes))));
+                        >(this, global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, async __value => { offsetMinutes = __value; await OnParametersSetAsync(); }, offsetMinutes))));
                         __builder3.AddAttribute(31, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
 #nullable restore
 #line 209 "MudDateTimeOffsetPicker.razor"

@@ -238,6 +238,7 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
             if (value is null) return;
 
             startTime = TimeOnly.FromTimeSpan(value.Value);
+            _ = RefreshDateTimeOffsetOutputsAsync();
         }
     }
 
@@ -248,6 +249,7 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
         {
             if (value is null) return;
             endTime = TimeOnly.FromTimeSpan(value.Value);
+            _ = RefreshDateTimeOffsetOutputsAsync();
         }
     }
 

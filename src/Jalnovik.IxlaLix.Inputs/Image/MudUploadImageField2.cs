@@ -43,7 +43,7 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
     private string? dragInputClass = DefaultDragInputClass;
     private bool dragOverlayVisible;
 
-    protected async Task OnFileChangeAsync(T files)
+    protected async Task OnFileChangeAsync(object files)
     {
         if (files is IBrowserFile singleFile)
         {
@@ -159,7 +159,7 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
         builder.AddComponentParameter(8, "ondragleave", EventCallback.Factory.Create<DragEventArgs>(this, ClearDragClass));
         builder.AddComponentParameter(9, "ondragend", EventCallback.Factory.Create<DragEventArgs>(this, ClearDragClass));
         builder.AddComponentParameter(10, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this, ClearDragClass));
-        builder.AddComponentParameter(11, "FilesChanged", EventCallback.Factory.Create<T>(this, OnFileChangeAsync));
+        builder.AddComponentParameter(11, "OnFilesChanged", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, args => OnFileChangeAsync(typeof(T) == typeof(IBrowserFile) && args.FileCount == 1 ? args.File : args.GetMultipleFiles(MaximumFileCount))));
         builder.AddComponentParameter(12, "InputClass", (SelectedFiles.Any() || ExistingFileUrls.Any()) ? SelectedDragInputClass : DefaultDragInputClass);
         builder.AddComponentParameter(13, "InputStyle", "opacity:0");
         builder.AddComponentParameter(14, "Class", "flex-1");

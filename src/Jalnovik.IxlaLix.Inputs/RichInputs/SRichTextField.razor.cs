@@ -198,7 +198,6 @@ public class SRichTextField<T> : SRichInputBase
         builder.AddAttribute(7, "ChildContent", (RenderFragment)(content =>
         {
             content.OpenComponent<MudTextField<T>>(8);
-            content.AddComponentParameter(9, "Mask", Mask);
             content.AddComponentParameter(10, "Value", Value);
             content.AddComponentParameter(11, "ValueChanged", EventCallback.Factory.Create<T>(this, ValueChanged));
             content.AddComponentParameter(12, "Counter", Counter);
@@ -255,7 +254,7 @@ public class SRichTextField<T> : SRichInputBase
             content.AddComponentParameter(63, "OnInternalInputChanged", EventCallback.Factory.Create<ChangeEventArgs>(this, OnInternalInputChanged));
             content.AddComponentParameter(64, "OnKeyDown", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyDown));
             content.AddComponentParameter(65, "OnKeyUp", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyUp));
-            content.AddComponentParameter(66, "UserAttributes", ForwardedMudParams);
+            content.AddMultipleAttributes(66, ForwardedMudParams);
             content.AddComponentReferenceCapture(67, reference => mudComponentRef = (MudTextField<T>)reference);
             content.CloseComponent();
         }));

@@ -428,6 +428,7 @@ public class SRichDatePicker : SRichInputBase
             content.AddComponentParameter(72, "Tag", Tag);
             content.AddComponentParameter(73, "UserAttributes", UserAttributes);
             content.AddComponentParameter(74, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, DateChanged));
+            content.AddComponentParameter(76, "StartMonth", StartMonth);
             content.AddComponentReferenceCapture(75, value => mudComponentRef = (MudDatePicker)value);
             content.CloseComponent();
         }));
