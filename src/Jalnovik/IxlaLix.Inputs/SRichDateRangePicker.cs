@@ -422,7 +422,7 @@ public class SRichDateRangePicker : SRichInputBase
         }
         if (!firstDayOfWeekWasSet)
         {
-            this.FirstDayOfWeek = this.Culture.DateTimeFormat.FirstDayOfWeek;
+            this.FirstDayOfWeek = (parameters.TryGetValue<CultureInfo>("Culture", out var culture) ? culture : this.Culture).DateTimeFormat.FirstDayOfWeek;
         }
         await base.SetParametersAsync(parameters).ConfigureAwait(false);
     }

@@ -326,6 +326,7 @@ public class SRichDatePicker : SRichInputBase
         {
             var date = StartMonth ?? Date ?? TimeProvider.GetLocalNow().Date;
             PickerMonth = date.StartOfMonth(Culture);
+            StateHasChanged();
         }
     }
 
@@ -345,7 +346,7 @@ public class SRichDatePicker : SRichInputBase
         }
         if (!firstDayOfWeekWasSet)
         {
-            FirstDayOfWeek = Culture.DateTimeFormat.FirstDayOfWeek;
+            FirstDayOfWeek = (parameters.TryGetValue<CultureInfo>("Culture", out var culture) ? culture : Culture).DateTimeFormat.FirstDayOfWeek;
         }
         await base.SetParametersAsync(parameters).ConfigureAwait(false);
     }
@@ -428,7 +429,7 @@ public class SRichDatePicker : SRichInputBase
             content.AddComponentParameter(72, "Tag", Tag);
             content.AddComponentParameter(73, "UserAttributes", UserAttributes);
             content.AddComponentParameter(74, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, DateChanged));
-            content.AddComponentParameter(76, "StartMonth", StartMonth);
+            content.AddComponentParameter(76, "PickerMonth", PickerMonth);
             content.AddComponentReferenceCapture(75, value => mudComponentRef = (MudDatePicker)value);
             content.CloseComponent();
         }));
