@@ -1,0 +1,40 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using MudBlazor.Services;
+
+namespace Jalnovik.IxlaLix.Inputs.Tests;
+
+/// <summary>
+/// Renders the library's components as a host would: MudBlazor's services, UserUIPreferences and loose JS interop.
+/// MudBlazor's services are disposed asynchronously, so xunit disposes the context through IAsyncLifetime.
+/// </summary>
+public abstract class InputsTestContext : BunitContext, IAsyncLifetime
+{
+    protected InputsTestContext()
+    {
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        Services.AddMudServices();
+        Services.AddScoped<UserUIPreferences>();
+    }
+
+    Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
+
+    Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
+
+    protected UserUIPreferences Preferences => Services.GetRequiredService<UserUIPreferences>();
+
+    /// <summary>
+    /// The MudPopoverProvider that RenderWithPopovers rendered: menus and pickers open into it.
+    /// </summary>
+    protected IRenderedComponent<MudPopoverProvider> Popovers { get; private set; } = default!;
+
+    /// <summary>
+    /// Renders the component beside a MudPopoverProvider, as the host's layout does.
+    /// </summary>
+    protected IRenderedComponent<TComponent> RenderWithPopovers<TComponent>(Action<ComponentParameterCollectionBuilder<TComponent>> parameters)
+        where TComponent : IComponent
+    {
+        Popovers = Render<MudPopoverProvider>();
+        return Render(parameters);
+    }
+}

@@ -1,0 +1,76 @@
+using Jalnovik.IxlaLix.Core.Inputs;
+
+namespace Jalnovik.IxlaLix.Inputs.Tests;
+
+public class TextInputTests : InputsTestContext
+{
+    [Fact]
+    public void SRichTextField_typing_updates_the_bound_value_inside_the_labelled_field()
+    {
+        string? value = null;
+        var cut = Render<SRichTextField<string>>(ps => ps
+            .Add(p => p.PrimaryText, "Name")
+            .Add(p => p.HintText, "Your full name")
+            .Add(p => p.ValueChanged, v => value = v));
+
+        cut.Find("input").Change("Ada Lovelace");
+
+        Assert.Equal("Ada Lovelace", value);
+        Assert.Equal("Your full name", cut.FindComponent<SRichInputField>().Instance.HintText);
+    }
+
+    [Fact]
+    public void SRichTextField_forwards_Mask_only_for_string_and_Format_only_for_other_types()
+    {
+        var mask = new PatternMask("00-00");
+        var text = Render<SRichTextField<string>>(ps => ps.Add(p => p.PrimaryText, "Code").Add(p => p.Mask, mask).Add(p => p.Format, "N2"));
+        var number = Render<SRichTextField<decimal>>(ps => ps.Add(p => p.PrimaryText, "Amount").Add(p => p.Mask, mask).Add(p => p.Format, "N2"));
+
+        Assert.Equal("00-00", Assert.IsType<PatternMask>(text.FindComponent<MudTextField<string>>().Instance.Mask).Mask);
+        Assert.Null(text.FindComponent<MudTextField<string>>().Instance.Format);
+        Assert.Null(number.FindComponent<MudTextField<decimal>>().Instance.Mask);
+        Assert.Equal("N2", number.FindComponent<MudTextField<decimal>>().Instance.Format);
+    }
+
+    [Fact]
+    public void SRichTextField_margin_and_variant_follow_the_theme_unless_given()
+    {
+        Preferences.CurrentAppTheme.ElementDense = true;
+        Preferences.CurrentAppTheme.FormVariant = Variant.Filled;
+
+        var themed = Render<SRichTextField<string>>(ps => ps.Add(p => p.PrimaryText, "Themed"));
+        var given = Render<SRichTextField<string>>(ps => ps.Add(p => p.PrimaryText, "Given").Add(p => p.Margin, Margin.None).Add(p => p.Variant, Variant.Outlined));
+
+        Assert.Equal(Margin.Dense, themed.FindComponent<MudTextField<string>>().Instance.Margin);
+        Assert.Equal(Variant.Filled, themed.FindComponent<MudTextField<string>>().Instance.Variant);
+        Assert.Equal(Margin.None, given.FindComponent<MudTextField<string>>().Instance.Margin);
+        Assert.Equal(Variant.Outlined, given.FindComponent<MudTextField<string>>().Instance.Variant);
+    }
+
+    [Fact]
+    public void SRichTextArea_is_three_lines_and_typing_updates_the_bound_value()
+    {
+        string? value = null;
+        var cut = Render<SRichTextArea<string>>(ps => ps
+            .Add(p => p.PrimaryText, "Notes")
+            .Add(p => p.ValueChanged, v => value = v));
+
+        var area = cut.Find("textarea");
+        area.Change("first\nsecond");
+
+        Assert.Equal("3", area.GetAttribute("rows"));
+        Assert.Equal("first\nsecond", value);
+    }
+
+    [Fact]
+    public void MudTextCopyField_shows_a_copy_icon_wired_to_its_adornment_click()
+    {
+        var cut = Render<MudTextCopyField>(ps => ps.Add(p => p.Value, "copy me"));
+
+        var field = cut.Instance;
+        Assert.Equal(Icons.Material.Filled.ContentCopy, field.AdornmentIcon);
+        Assert.Equal(Adornment.End, field.Adornment);
+        Assert.True(field.OnAdornmentClick.HasDelegate);
+        Assert.NotEmpty(cut.FindAll(".mud-input-adornment-end button"));
+    }
+}
