@@ -126,7 +126,7 @@ public class MudDateTimeOffsetRangePicker4
                 stackContent.AddComponentParameter(15, "Variant", Variant);
                 stackContent.AddComponentParameter(16, "Value", StartDateTime);
                 stackContent.AddComponentParameter(17, "ValueChanged",
-                    EventCallback.Factory.Create<DateTimeOffset?>(this, value => RefreshDateTimeOffsetOutputsAsync()));
+                    EventCallback.Factory.Create<DateTimeOffset?>(this, async value => { await RefreshDateTimeOffsetOutputsAsync(); StartDateTime = value; }));
                 stackContent.AddComponentReferenceCapture(18,
                     reference => startDatePickerRef = (MudDateTimeOffsetPicker2)reference);
                 stackContent.CloseComponent();
@@ -140,7 +140,7 @@ public class MudDateTimeOffsetRangePicker4
                 stackContent.AddComponentParameter(24, "Variant", Variant);
                 stackContent.AddComponentParameter(25, "Value", EndDateTime);
                 stackContent.AddComponentParameter(26, "ValueChanged",
-                    EventCallback.Factory.Create<DateTimeOffset?>(this, value => RefreshDateTimeOffsetOutputsAsync()));
+                    EventCallback.Factory.Create<DateTimeOffset?>(this, async value => { await RefreshDateTimeOffsetOutputsAsync(); EndDateTime = value; }));
                 stackContent.AddComponentReferenceCapture(27,
                     reference => endDatePickerRef = (MudDateTimeOffsetPicker2)reference);
                 stackContent.CloseComponent();
