@@ -26,7 +26,9 @@ public abstract class InputsTestContext : BunitContext, IAsyncLifetime
     /// <summary>
     /// The MudPopoverProvider that RenderWithPopovers rendered: menus and pickers open into it.
     /// </summary>
-    protected IRenderedComponent<MudPopoverProvider> Popovers { get; private set; } = default!;
+    protected IRenderedComponent<MudPopoverProvider> Popovers => popovers!;
+
+    private IRenderedComponent<MudPopoverProvider>? popovers;
 
     /// <summary>
     /// Renders the component beside a MudPopoverProvider, as the host's layout does.
@@ -34,7 +36,7 @@ public abstract class InputsTestContext : BunitContext, IAsyncLifetime
     protected IRenderedComponent<TComponent> RenderWithPopovers<TComponent>(Action<ComponentParameterCollectionBuilder<TComponent>> parameters)
         where TComponent : IComponent
     {
-        Popovers = Render<MudPopoverProvider>();
+        popovers ??= Render<MudPopoverProvider>();
         return Render(parameters);
     }
 }

@@ -1,0 +1,156 @@
+namespace Jalnovik.IxlaLix.Inputs.Tests;
+
+/// <summary>
+/// The date-time-offset pickers: each pick reaches the Changed callback at the selected offset, or the TimeZone's.
+/// A pick is what the inner MudBlazor picker reports through its own Changed callback.
+/// </summary>
+public class DateTimeOffsetPickerTests : InputsTestContext
+{
+    private static readonly TimeSpan Local = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now);
+    private static readonly TimeZoneInfo PlusFiveThirty = TimeZoneInfo.CreateCustomTimeZone("Test+05:30", TimeSpan.FromMinutes(330), "Test+05:30", "Test+05:30");
+
+    private static DateTimeOffset At(int day, int hour, int minute = 0) => new(2026, 12, day, hour, minute, 0, Local);
+
+    [Fact]
+    public async Task MudDateTimeOffsetPicker_each_date_time_and_offset_pick_raises_ValueChanged()
+    {
+        var values = new List<DateTimeOffset>();
+        var cut = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps
+            .Add(p => p.Value, At(24, 18))
+            .Add(p => p.ValueChanged, v => values.Add(v)));
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudDatePicker>().Instance.DateChanged.InvokeAsync(new DateTime(2026, 12, 25)));
+        await cut.InvokeAsync(() => cut.FindComponent<MudTimePicker>().Instance.TimeChanged.InvokeAsync(new TimeSpan(9, 15, 0)));
+        await cut.InvokeAsync(() => cut.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync(120));
+
+        Assert.Equal(
+            [At(25, 18), At(25, 9, 15), new DateTimeOffset(2026, 12, 25, 9, 15, 0, TimeSpan.FromHours(2))],
+            values);
+        Assert.Equal(TimeSpan.FromHours(2), values[^1].Offset);
+    }
+
+    [Fact]
+    public async Task MudDateTimeOffsetPicker_with_a_TimeZone_hides_the_selector_and_uses_its_offset()
+    {
+        DateTimeOffset? value = null;
+        var cut = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps
+            .Add(p => p.Value, At(24, 18))
+            .Add(p => p.TimeZone, PlusFiveThirty)
+            .Add(p => p.ValueChanged, v => value = v));
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudTimePicker>().Instance.TimeChanged.InvokeAsync(new TimeSpan(7, 0, 0)));
+
+        Assert.Empty(cut.FindComponents<MudSelect<int>>());
+        Assert.Equal(new DateTimeOffset(2026, 12, 24, 7, 0, 0, TimeSpan.FromMinutes(330)), value);
+    }
+
+    [Fact]
+    public async Task MudDateTimeOffsetRangePicker_range_time_and_offset_picks_raise_both_callbacks()
+    {
+        DateTimeOffset? start = null, end = null;
+        var cut = RenderWithPopovers<MudDateTimeOffsetRangePicker>(ps => ps
+            .Add(p => p.StartDateTime, At(1, 9))
+            .Add(p => p.EndDateTime, At(2, 17))
+            .Add(p => p.StartDateTimeChanged, v => start = v)
+            .Add(p => p.EndDateTimeChanged, v => end = v));
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudDateRangePicker>().Instance.DateRangeChanged.InvokeAsync(
+            new DateRange(new DateTime(2026, 12, 24, 9, 0, 0), new DateTime(2026, 12, 31, 17, 0, 0))));
+        Assert.Equal(At(24, 9), start);
+        Assert.Equal(At(31, 17), end);
+
+        var timePickers = cut.FindComponents<MudTimePicker>();
+        await cut.InvokeAsync(() => timePickers[0].Instance.TimeChanged.InvokeAsync(new TimeSpan(8, 30, 0)));
+        await cut.InvokeAsync(() => timePickers[1].Instance.TimeChanged.InvokeAsync(new TimeSpan(18, 45, 0)));
+        Assert.Equal(At(24, 8, 30), start);
+        Assert.Equal(At(31, 18, 45), end);
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync(-300));
+        Assert.Equal(new DateTimeOffset(2026, 12, 24, 8, 30, 0, TimeSpan.FromHours(-5)), start);
+        Assert.Equal(new DateTimeOffset(2026, 12, 31, 18, 45, 0, TimeSpan.FromHours(-5)), end);
+    }
+
+    [Fact]
+    public async Task MudDateTimeOffsetRangePicker2_summarises_the_value_and_each_pick_raises_ValueChanged()
+    {
+        (DateTimeOffset Start, DateTimeOffset End)? value = (At(24, 9), At(31, 17));
+        var cut = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps
+            .Add(p => p.Value, value)
+            .Add(p => p.ShowTimeZoneSelector, true)
+            .Add(p => p.ValueChanged, v => value = v));
+        var sign = Local < TimeSpan.Zero ? "-" : "+";
+
+        Assert.Contains($"12/24/2026 09:00 - 12/31/2026 17:00 UTC{sign}{Local:hh\\:mm}", cut.Markup);
+        cut.Find(".mud-input-adornment button").Click();
+        Assert.True(cut.FindComponent<MudCollapse>().Instance.Expanded);
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudDateRangePicker>().Instance.DateRangeChanged.InvokeAsync(
+            new DateRange(new DateTime(2026, 12, 25, 9, 0, 0), new DateTime(2026, 12, 26, 17, 0, 0))));
+        Assert.Equal((At(25, 9), At(26, 17)), value);
+
+        await cut.InvokeAsync(() => cut.FindComponents<MudTimePicker>()[1].Instance.TimeChanged.InvokeAsync(new TimeSpan(20, 0, 0)));
+        Assert.Equal(At(26, 20), value!.Value.End);
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync(60));
+        Assert.Equal(new DateTimeOffset(2026, 12, 25, 9, 0, 0, TimeSpan.FromHours(1)), value!.Value.Start);
+    }
+
+    [Fact]
+    public async Task MudDateTimeOffsetRangePicker3_typing_a_start_raises_StartDateTimeChanged()
+    {
+        var start = new TaskCompletionSource<DateTimeOffset>();
+        var cut = RenderWithPopovers<MudDateTimeOffsetRangePicker3>(ps => ps
+            .Add(p => p.StartDateTime, At(24, 9))
+            .Add(p => p.EndDateTime, At(31, 17))
+            .Add(p => p.StartDateTimeChanged, v => start.TrySetResult(v)));
+
+        cut.FindAll("input[type=datetime-local]")[0].Change("2026-12-25T10:30:00");
+
+        Assert.Equal(At(25, 10, 30), await start.Task.WaitAsync(TimeSpan.FromSeconds(5)));
+    }
+
+    [Fact]
+    public async Task MudDateTimeOffsetRangePicker4_a_pick_in_either_field_raises_its_callback_and_is_printed()
+    {
+        DateTimeOffset? start = At(24, 9), end = At(31, 17);
+        var cut = RenderWithPopovers<MudDateTimeOffsetRangePicker4>(ps => ps
+            .Add(p => p.StartDateTime, start)
+            .Add(p => p.EndDateTime, end)
+            .Add(p => p.StartDateTimeChanged, v => start = v)
+            .Add(p => p.EndDateTimeChanged, v => end = v));
+
+        await cut.InvokeAsync(() => cut.FindComponents<MudDatePicker>()[1].Instance.DateChanged.InvokeAsync(new DateTime(2027, 1, 2)));
+        Assert.Equal(new DateTimeOffset(2027, 1, 2, 17, 0, 0, Local), end);
+        cut.Render(ps => ps.Add(p => p.EndDateTime, end));
+        Assert.Contains(end.ToString()!, cut.Markup);
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync(60));
+        Assert.Equal(new DateTimeOffset(2026, 12, 24, 9, 0, 0, TimeSpan.FromHours(1)), start);
+    }
+
+    [Fact]
+    public void Range_pickers_clamp_the_extremes_of_DateTimeOffset_at_the_TimeZone_offset()
+    {
+        var plusTwo = TimeZoneInfo.CreateCustomTimeZone("Test+02", TimeSpan.FromHours(2), "Test+02", "Test+02");
+        var minusFive = TimeZoneInfo.CreateCustomTimeZone("Test-05", TimeSpan.FromHours(-5), "Test-05", "Test-05");
+        DateTimeOffset? end = null;
+        (DateTimeOffset Start, DateTimeOffset End)? value = null;
+
+        var first = RenderWithPopovers<MudDateTimeOffsetRangePicker>(ps => ps
+            .Add(p => p.StartDateTime, DateTimeOffset.MinValue)
+            .Add(p => p.EndDateTime, DateTimeOffset.MaxValue.AddHours(-1))
+            .Add(p => p.TimeZone, minusFive)
+            .Add(p => p.EndDateTimeChanged, v => end = v));
+        var second = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps
+            .Add(p => p.Value, (DateTimeOffset.MinValue.AddHours(1), DateTimeOffset.MaxValue))
+            .Add(p => p.TimeZone, plusTwo)
+            .Add(p => p.ValueChanged, v => value = v));
+        first.Render();
+        second.Render();
+
+        Assert.Equal(DateTimeOffset.MaxValue, end);
+        Assert.Equal(TimeSpan.FromHours(-5), end!.Value.Offset);
+        Assert.Equal(DateTimeOffset.MinValue, value!.Value.Start);
+        Assert.Equal(TimeSpan.FromHours(2), value.Value.Start.Offset);
+    }
+}
