@@ -111,6 +111,7 @@ public class ChoiceInputTests : InputsTestContext
             .Add(p => p.FontSizeType, FontSizeType.Content));
 
         Assert.True(cut.Find("button").HasAttribute("disabled"));
+        Assert.Equal(["Tiny", "100%", "Huge"], cut.FindComponent<MudSlider<int>>().Instance.TickMarkLabels!.Where(label => label != ""));
         var last = AppTheme.FontScaleSteps.Length - 1;
         cut.Find("input[type=range]").Input(last.ToString());
         content.Find("input[type=range]").Input("0");
@@ -125,5 +126,21 @@ public class ChoiceInputTests : InputsTestContext
         Assert.Equal(1.0f, Preferences.SystemFontScale);
         Assert.Equal(1.0f, values[^1]);
         Assert.Equal(1, resets);
+    }
+
+    [Fact]
+    public void AppTheme_finds_the_nearest_font_step_and_clamps_a_step_index()
+    {
+        var steps = AppTheme.FontScaleSteps;
+        var hundred = Array.IndexOf(steps, 1.0f);
+
+        Assert.Equal(steps.Order(), steps);
+        Assert.Equal(hundred, AppTheme.GetStepIndex(1.0f));
+        Assert.Equal(hundred, AppTheme.GetStepIndex(1.0f + (steps[hundred + 1] - 1.0f) * 0.4f));
+        Assert.Equal(hundred + 1, AppTheme.GetStepIndex(1.0f + (steps[hundred + 1] - 1.0f) * 0.6f));
+        Assert.Equal(0, AppTheme.GetStepIndex(0.01f));
+        Assert.Equal(steps.Length - 1, AppTheme.GetStepIndex(10f));
+        Assert.Equal(steps[0], AppTheme.GetScaleForStep(-3));
+        Assert.Equal(steps[^1], AppTheme.GetScaleForStep(steps.Length + 5));
     }
 }

@@ -1,3 +1,4 @@
+using IxlaLix.Markdown;
 using Jalnovik.IxlaLix.Core.Inputs;
 
 namespace Jalnovik.IxlaLix.Inputs.Tests;
@@ -72,5 +73,29 @@ public class TextInputTests : InputsTestContext
         Assert.Equal(Adornment.End, field.Adornment);
         Assert.True(field.OnAdornmentClick.HasDelegate);
         Assert.NotEmpty(cut.FindAll(".mud-input-adornment-end button"));
+    }
+
+    [Fact]
+    public async Task MudTextFieldMarkdown_hosts_CKEditor_whose_changes_become_Value()
+    {
+        var module = JSInterop.SetupModule("./_content/Jalnovik.IxlaLix.Inputs/ckeditor-interop.js");
+        var editor = module.SetupModule("create", _ => true);
+        string? value = null;
+        var cut = Render<MudTextFieldMarkdown>(ps => ps
+            .Add(p => p.Label, "Notes")
+            .Add(p => p.Value, "Some **bold** text")
+            .Add(p => p.ValueChanged, v => value = v));
+
+        Assert.Equal("Some **bold** text", module.VerifyInvoke("create").Arguments[1]);
+        Assert.Contains("Notes", cut.Markup);
+
+        await cut.InvokeAsync(() => cut.FindComponent<CKEditor>().Instance.OnEditorChanged("# Title"));
+        Assert.Equal("# Title", value);
+
+        cut.Render(ps => ps.Add(p => p.Value, "New *text*"));
+        Assert.Equal("New *text*", editor.VerifyInvoke("setData").Arguments[0]);
+
+        await DisposeComponentsAsync();
+        editor.VerifyInvoke("destroy");
     }
 }
