@@ -1,3 +1,6 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
 namespace Jalnovik.IxlaLix.Inputs.Tests;
 
 /// <summary>
@@ -109,23 +112,39 @@ public class DateTimeOffsetPickerTests : InputsTestContext
         Assert.Equal(At(25, 10, 30), await start.Task.WaitAsync(TimeSpan.FromSeconds(5)));
     }
 
-    [Fact]
-    public async Task MudDateTimeOffsetRangePicker4_a_pick_in_either_field_raises_its_callback_and_is_printed()
+    /// <summary>
+    /// A page that binds MudDateTimeOffsetRangePicker4, so that every raised value comes back as a parameter.
+    /// </summary>
+    private sealed class BoundRangePicker4 : ComponentBase
     {
-        DateTimeOffset? start = At(24, 9), end = At(31, 17);
-        var cut = RenderWithPopovers<MudDateTimeOffsetRangePicker4>(ps => ps
-            .Add(p => p.StartDateTime, start)
-            .Add(p => p.EndDateTime, end)
-            .Add(p => p.StartDateTimeChanged, v => start = v)
-            .Add(p => p.EndDateTimeChanged, v => end = v));
+        public DateTimeOffset? Start { get; private set; } = At(24, 9);
+
+        public DateTimeOffset? End { get; private set; } = At(31, 17);
+
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
+        {
+            builder.OpenComponent<MudDateTimeOffsetRangePicker4>(0);
+            builder.AddComponentParameter(1, "StartDateTime", Start);
+            builder.AddComponentParameter(2, "StartDateTimeChanged", EventCallback.Factory.Create<DateTimeOffset?>(this, v => Start = v));
+            builder.AddComponentParameter(3, "EndDateTime", End);
+            builder.AddComponentParameter(4, "EndDateTimeChanged", EventCallback.Factory.Create<DateTimeOffset?>(this, v => End = v));
+            builder.CloseComponent();
+        }
+    }
+
+    [Fact(Timeout = 20000)]
+    public async Task MudDateTimeOffsetRangePicker4_a_pick_in_either_field_or_the_offset_reaches_the_bound_values_and_is_printed()
+    {
+        var cut = RenderWithPopovers<BoundRangePicker4>(_ => { });
+        var host = cut.Instance;
 
         await cut.InvokeAsync(() => cut.FindComponents<MudDatePicker>()[1].Instance.DateChanged.InvokeAsync(new DateTime(2027, 1, 2)));
-        Assert.Equal(new DateTimeOffset(2027, 1, 2, 17, 0, 0, Local), end);
-        cut.Render(ps => ps.Add(p => p.EndDateTime, end));
-        Assert.Contains(end.ToString()!, cut.Markup);
+        Assert.Equal(new DateTimeOffset(2027, 1, 2, 17, 0, 0, Local), host.End);
 
         await cut.InvokeAsync(() => cut.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync(60));
-        Assert.Equal(new DateTimeOffset(2026, 12, 24, 9, 0, 0, TimeSpan.FromHours(1)), start);
+        Assert.Equal(new DateTimeOffset(2026, 12, 24, 9, 0, 0, TimeSpan.FromHours(1)), host.Start);
+        Assert.Equal(new DateTimeOffset(2027, 1, 2, 17, 0, 0, TimeSpan.FromHours(1)), host.End);
+        Assert.Contains($"{host.Start} {host.End}", cut.Markup);
     }
 
     [Fact]
