@@ -16,9 +16,12 @@ public class PickerTests : InputsTestContext
             .Add(p => p.Date, new DateTime(2026, 12, 10))
             .Add(p => p.DateChanged, d => picked = d));
 
-        cut.FindAll("button.mud-picker-calendar-day:not(.mud-hidden)").First(b => b.TextContent.Trim() == "24").Click();
+        cut.Find(".mud-picker-nav-button-next").Click();
+        cut.FindAll("button.mud-picker-calendar-day:not(.mud-hidden)").First(b => b.TextContent.Trim() == "14").Click();
 
-        cut.WaitForAssertion(() => Assert.Equal(new DateTime(2026, 12, 24), picked));
+        cut.WaitForAssertion(() => Assert.Equal(new DateTime(2027, 1, 14), picked));
+        cut.Render(ps => ps.Add(p => p.Date, picked));
+        Assert.Equal(new DateTime(2027, 1, 1), cut.FindComponent<MudDatePicker>().Instance.PickerMonth);
         Assert.Equal(DayOfWeek.Monday, cut.FindComponent<MudDatePicker>().Instance.FirstDayOfWeek);
     }
 

@@ -430,6 +430,7 @@ public class SRichDatePicker : SRichInputBase
             content.AddComponentParameter(73, "UserAttributes", UserAttributes);
             content.AddComponentParameter(74, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, DateChanged));
             content.AddComponentParameter(76, "PickerMonth", PickerMonth);
+            content.AddComponentParameter(77, "PickerMonthChanged", EventCallback.Factory.Create<DateTime?>(this, month => { PickerMonth = month; return PickerMonthChanged.InvokeAsync(month); }));
             content.AddComponentReferenceCapture(75, value => mudComponentRef = (MudDatePicker)value);
             content.CloseComponent();
         }));
