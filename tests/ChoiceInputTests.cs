@@ -27,7 +27,7 @@ public class ChoiceInputTests : InputsTestContext
         await cut.InvokeAsync(() => cut.FindComponent<MudSelect<string>>().Instance.OpenMenu());
         Pick(cut, "CHERRY");
 
-        Assert.Equal("Cherry", value);
+        cut.WaitForAssertion(() => Assert.Equal("Cherry", value));
         Assert.Equal("CHERRY", cut.FindComponent<MudSelect<string>>().Instance.Text);
     }
 
@@ -41,9 +41,10 @@ public class ChoiceInputTests : InputsTestContext
 
         await cut.InvokeAsync(() => cut.FindComponent<MudSelect<string>>().Instance.OpenMenu());
         Pick(cut, "Apple");
+        cut.WaitForAssertion(() => Assert.Equal(["Apple"], selected!));
         Pick(cut, "Cherry");
 
-        Assert.Equal(["Apple", "Cherry"], selected!.OrderBy(v => v));
+        cut.WaitForAssertion(() => Assert.Equal(["Apple", "Cherry"], selected!.Order()));
     }
 
     [Fact]

@@ -2,6 +2,9 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor.Services;
 
+// MudBlazor finishes some picks on the thread pool: test classes run one at a time so that its waits are not starved on a small machine.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Jalnovik.IxlaLix.Inputs.Tests;
 
 /// <summary>

@@ -52,7 +52,7 @@ public class UploadTests : InputsTestContext
         Pick(cut, Text("notes.txt", 1536));
         Pick(cut, Text("more.txt"));
         Assert.Equal(["notes.txt", "more.txt"], changed!.Select(f => f.Name));
-        Assert.Contains("1.5 KB", cut.Markup);
+        cut.WaitForAssertion(() => Assert.Contains("1.5 KB", cut.Markup));
         Assert.Equal("files/old.pdf", cut.Find("a[target=_blank]").GetAttribute("href"));
 
         Button(cut, "Upload").Click();
@@ -62,7 +62,7 @@ public class UploadTests : InputsTestContext
         Assert.Empty(existing!);
 
         Button(cut, "Clear").Click();
-        Assert.DoesNotContain("notes.txt", cut.Markup);
+        cut.WaitForAssertion(() => Assert.DoesNotContain("notes.txt", cut.Markup));
     }
 
     [Fact]
@@ -70,17 +70,14 @@ public class UploadTests : InputsTestContext
     {
         var files = new[] { Text("a", 1023), Text("b", 1024), Text("c", 1048575), Text("d", 1048576), Text("e", 1572864) };
         var expected = new[] { "1023 B", "1 KB", "1024 KB", "1 MB", "1.5 MB" };
-        var dragDrop = Render<MudFileUploadDragDrop2<IReadOnlyList<IBrowserFile>>>();
-        var imageField = Render<MudUploadImageField<IReadOnlyList<IBrowserFile>>>();
+        var dragDrop = RenderWithPopovers<MudFileUploadDragDrop2<IReadOnlyList<IBrowserFile>>>(_ => { });
+        var imageField = RenderWithPopovers<MudUploadImageField<IReadOnlyList<IBrowserFile>>>(_ => { });
 
         Pick(dragDrop, files);
         Pick(imageField, files);
 
-        foreach (var markup in new[] { dragDrop.FindAll("td"), imageField.FindAll("td") })
-        {
-            var cells = markup.Select(td => td.TextContent.Trim()).ToList();
-            Assert.All(expected, size => Assert.Contains(size, cells));
-        }
+        dragDrop.WaitForAssertion(() => Assert.All(expected, size => Assert.Contains(size, dragDrop.FindAll("td").Select(td => td.TextContent.Trim()))));
+        imageField.WaitForAssertion(() => Assert.All(expected, size => Assert.Contains(size, imageField.FindAll("td").Select(td => td.TextContent.Trim()))));
     }
 
     [Fact]
@@ -94,9 +91,12 @@ public class UploadTests : InputsTestContext
         Pick(cut, Image("new.png"));
         Button(cut, "Upload").Click();
 
-        var sources = cut.FindAll("img").Select(img => img.GetAttribute("src")).ToList();
-        Assert.Contains("data:image/png;base64," + Convert.ToBase64String(Png), sources);
-        Assert.Contains("images/old.png", sources);
+        cut.WaitForAssertion(() =>
+        {
+            var sources = cut.FindAll("img").Select(img => img.GetAttribute("src")).ToList();
+            Assert.Contains("data:image/png;base64," + Convert.ToBase64String(Png), sources);
+            Assert.Contains("images/old.png", sources);
+        });
         Assert.Equal("new.png", uploaded!.Single().Name);
     }
 
