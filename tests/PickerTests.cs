@@ -17,7 +17,7 @@ public class PickerTests : InputsTestContext
             .Add(p => p.DateChanged, d => picked = d));
 
         cut.Find(".mud-picker-nav-button-next").Click();
-        cut.FindAll("button.mud-picker-calendar-day:not(.mud-hidden)").First(b => b.TextContent.Trim() == "14").Click();
+        Day(cut, "14").Click();
 
         cut.WaitForAssertion(() => Assert.Equal(new DateTime(2027, 1, 14), picked));
         cut.Render(ps => ps.Add(p => p.Date, picked));
@@ -58,7 +58,7 @@ public class PickerTests : InputsTestContext
         Assert.Equal(new DateTime(2026, 12, 24), picked!.Start);
     }
 
-    private static AngleSharp.Dom.IElement Day(IRenderedComponent<SRichDateRangePicker> cut, string day) =>
+    private static AngleSharp.Dom.IElement Day(IRenderedComponent<Microsoft.AspNetCore.Components.IComponent> cut, string day) =>
         cut.FindAll("button.mud-picker-calendar-day:not(.mud-hidden)").First(b => b.TextContent.Trim() == day);
 
     [Fact]
