@@ -149,12 +149,12 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
         DateTime.SpecifyKind(endDate.ToDateTime(endTime), DateTimeKind.Unspecified),
         offset);
 
-    // Only raise events if something actually changed
+    // Only raise events if something actually changed; a raised value is known, so it is not reloaded as an external change
     if (newStart != StartDateTime)
-      await StartDateTimeChanged.InvokeAsync(newStart);
+      await StartDateTimeChanged.InvokeAsync(_lastStart = newStart);
 
     if (newEnd != EndDateTime)
-      await EndDateTimeChanged.InvokeAsync(newEnd);
+      await EndDateTimeChanged.InvokeAsync(_lastEnd = newEnd);
   }
 
   private int OffsetMinutes
