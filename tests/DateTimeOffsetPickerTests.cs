@@ -113,37 +113,66 @@ public class DateTimeOffsetPickerTests : InputsTestContext
     }
 
     /// <summary>
-    /// A page that binds MudDateTimeOffsetRangePicker4, so that every raised value comes back as a parameter.
+    /// An offset that is not the machine's, and another that is neither: a value at either is shown in its own clock time, not the local one.
     /// </summary>
-    private sealed class BoundRangePicker4 : ComponentBase
-    {
-        public DateTimeOffset? Start { get; private set; } = At(24, 9);
+    private static readonly TimeSpan Away = TimeSpan.FromHours(Local > TimeSpan.Zero ? -3 : 3), FurtherAway = Away * 2;
 
-        public DateTimeOffset? End { get; private set; } = At(31, 17);
+    /// <summary>
+    /// A page that binds a range picker, so that every raised value comes back as a parameter.
+    /// RangePicker3 raises from the thread pool, as the browser's single thread allows: the page handles its events on the renderer's dispatcher.
+    /// </summary>
+    private sealed class BoundRange<TPicker, TValue> : ComponentBase, IHandleEvent where TPicker : IComponent
+    {
+        [Parameter] public TValue Start { get; set; } = default!;
+
+        [Parameter] public TValue End { get; set; } = default!;
+
+        Task IHandleEvent.HandleEventAsync(EventCallbackWorkItem callback, object? arg) =>
+            InvokeAsync(async () => { await callback.InvokeAsync(arg); StateHasChanged(); });
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            builder.OpenComponent<MudDateTimeOffsetRangePicker4>(0);
+            builder.OpenComponent<TPicker>(0);
             builder.AddComponentParameter(1, "StartDateTime", Start);
-            builder.AddComponentParameter(2, "StartDateTimeChanged", EventCallback.Factory.Create<DateTimeOffset?>(this, v => Start = v));
+            builder.AddComponentParameter(2, "StartDateTimeChanged", EventCallback.Factory.Create<TValue>(this, v => Start = v));
             builder.AddComponentParameter(3, "EndDateTime", End);
-            builder.AddComponentParameter(4, "EndDateTimeChanged", EventCallback.Factory.Create<DateTimeOffset?>(this, v => End = v));
+            builder.AddComponentParameter(4, "EndDateTimeChanged", EventCallback.Factory.Create<TValue>(this, v => End = v));
             builder.CloseComponent();
         }
     }
 
-    [Fact(Timeout = 20000)]
-    public async Task MudDateTimeOffsetRangePicker4_a_pick_in_either_field_or_the_offset_reaches_the_bound_values_and_is_printed()
+    [Fact]
+    public async Task MudDateTimeOffsetRangePicker3_after_an_offset_pick_an_end_edit_leaves_the_bound_start_and_its_field_alone()
     {
-        var cut = RenderWithPopovers<BoundRangePicker4>(_ => { });
+        var cut = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker3, DateTimeOffset>>(ps => ps
+            .Add(p => p.Start, At(24, 9))
+            .Add(p => p.End, At(31, 17)));
+
+        await cut.InvokeAsync(() => cut.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync((int)Away.TotalMinutes));
+        cut.FindAll("input[type=datetime-local]")[1].Change("2027-01-15T10:00:00");
+
+        cut.WaitForAssertion(() => Assert.Equal(new DateTimeOffset(2027, 1, 15, 10, 0, 0, Away), cut.Instance.End));
+        Assert.Equal(new DateTimeOffset(2026, 12, 24, 9, 0, 0, Away), cut.Instance.Start);
+        Assert.Equal("2026-12-24T09:00:00", cut.FindAll("input[type=datetime-local]")[0].GetAttribute("value"));
+    }
+
+    [Fact(Timeout = 20000)]
+    public async Task MudDateTimeOffsetRangePicker4_starts_at_the_values_offset_and_each_pick_reaches_the_bound_values_and_the_printout()
+    {
+        var cut = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker4, DateTimeOffset?>>(ps => ps
+            .Add(p => p.Start, new DateTimeOffset(2026, 12, 24, 9, 0, 0, Away))
+            .Add(p => p.End, new DateTimeOffset(2026, 12, 31, 17, 0, 0, Away)));
         var host = cut.Instance;
+        Assert.Equal((int)Away.TotalMinutes, cut.FindComponent<MudSelect<int>>().Instance.Value);
 
-        await cut.InvokeAsync(() => cut.FindComponents<MudDatePicker>()[1].Instance.DateChanged.InvokeAsync(new DateTime(2027, 1, 2)));
-        Assert.Equal(new DateTimeOffset(2027, 1, 2, 17, 0, 0, Local), host.End);
+        await cut.InvokeAsync(() => cut.FindComponents<MudDatePicker>()[0].Instance.DateChanged.InvokeAsync(new DateTime(2027, 1, 2)));
+        Assert.Equal(new DateTimeOffset(2027, 1, 2, 9, 0, 0, Away), host.Start);
+        Assert.Equal(new DateTimeOffset(2026, 12, 31, 17, 0, 0, Away), host.End);
 
-        await cut.InvokeAsync(() => cut.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync(60));
-        Assert.Equal(new DateTimeOffset(2026, 12, 24, 9, 0, 0, TimeSpan.FromHours(1)), host.Start);
-        Assert.Equal(new DateTimeOffset(2027, 1, 2, 17, 0, 0, TimeSpan.FromHours(1)), host.End);
+        await cut.InvokeAsync(() => cut.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync((int)FurtherAway.TotalMinutes));
+        await cut.InvokeAsync(() => cut.FindComponents<MudTimePicker>()[0].Instance.TimeChanged.InvokeAsync(new TimeSpan(8, 40, 0)));
+        Assert.Equal(new DateTimeOffset(2027, 1, 2, 8, 40, 0, FurtherAway), host.Start);
+        Assert.Equal(new DateTimeOffset(2026, 12, 31, 17, 0, 0, FurtherAway), host.End);
         Assert.Contains($"{host.Start} {host.End}", cut.Markup);
     }
 

@@ -29,6 +29,8 @@ public class MudDateTimeOffsetRangePicker4
     {
         _lastStart = StartDateTime;
         _lastEnd   = EndDateTime;
+        if (StartDateTime.HasValue)
+            offsetMinutes = (int)StartDateTime.Value.Offset.TotalMinutes;
         _initialized = true;
     }
 
@@ -66,10 +68,11 @@ public class MudDateTimeOffsetRangePicker4
             var newStart = new DateTimeOffset(startRaw.Value.DateTime, selectedOffset);
             var newEnd = new DateTimeOffset(endRaw.Value.DateTime, selectedOffset);
 
-            if (newStart != StartDateTime)
-                await StartDateTimeChanged.InvokeAsync(newStart);
-            if (newEnd != EndDateTime)
-                await EndDateTimeChanged.InvokeAsync(newEnd);
+            if (newStart != _lastStart)
+                await StartDateTimeChanged.InvokeAsync(_lastStart = newStart);
+            if (newEnd != _lastEnd)
+                await EndDateTimeChanged.InvokeAsync(_lastEnd = newEnd);
+            (StartDateTime, EndDateTime) = (newStart, newEnd);
         }
     }
 
@@ -126,7 +129,7 @@ public class MudDateTimeOffsetRangePicker4
                 stackContent.AddComponentParameter(15, "Variant", Variant);
                 stackContent.AddComponentParameter(16, "Value", StartDateTime);
                 stackContent.AddComponentParameter(17, "ValueChanged",
-                    EventCallback.Factory.Create<DateTimeOffset?>(this, async value => { await RefreshDateTimeOffsetOutputsAsync(); StartDateTime = value; }));
+                    EventCallback.Factory.Create<DateTimeOffset?>(this, async value => { StartDateTime = value; await RefreshDateTimeOffsetOutputsAsync(); }));
                 stackContent.AddComponentReferenceCapture(18,
                     reference => startDatePickerRef = (MudDateTimeOffsetPicker2)reference);
                 stackContent.CloseComponent();
@@ -140,7 +143,7 @@ public class MudDateTimeOffsetRangePicker4
                 stackContent.AddComponentParameter(24, "Variant", Variant);
                 stackContent.AddComponentParameter(25, "Value", EndDateTime);
                 stackContent.AddComponentParameter(26, "ValueChanged",
-                    EventCallback.Factory.Create<DateTimeOffset?>(this, async value => { await RefreshDateTimeOffsetOutputsAsync(); EndDateTime = value; }));
+                    EventCallback.Factory.Create<DateTimeOffset?>(this, async value => { EndDateTime = value; await RefreshDateTimeOffsetOutputsAsync(); }));
                 stackContent.AddComponentReferenceCapture(27,
                     reference => endDatePickerRef = (MudDateTimeOffsetPicker2)reference);
                 stackContent.CloseComponent();
