@@ -176,29 +176,37 @@ public class DateTimeOffsetPickerTests : InputsTestContext
         Assert.Contains($"{host.Start} {host.End}", cut.Markup);
     }
 
+    /// <summary>
+    /// The pickers load values through the machine's LocalDateTime, so in any zone only the extreme away from the machine's offset reaches the clamp: the one at the Away offset.
+    /// </summary>
     [Fact]
     public void Range_pickers_clamp_the_extremes_of_DateTimeOffset_at_the_TimeZone_offset()
     {
-        var plusTwo = TimeZoneInfo.CreateCustomTimeZone("Test+02", TimeSpan.FromHours(2), "Test+02", "Test+02");
-        var minusFive = TimeZoneInfo.CreateCustomTimeZone("Test-05", TimeSpan.FromHours(-5), "Test-05", "Test-05");
-        DateTimeOffset? end = null;
+        var away = TimeZoneInfo.CreateCustomTimeZone("Away", Away, "Away", "Away");
+        var (start, end) = (DateTimeOffset.MinValue.AddHours(1), DateTimeOffset.MaxValue.AddHours(-1));
+        DateTimeOffset? firstStart = null, firstEnd = null;
         (DateTimeOffset Start, DateTimeOffset End)? value = null;
 
         var first = RenderWithPopovers<MudDateTimeOffsetRangePicker>(ps => ps
-            .Add(p => p.StartDateTime, DateTimeOffset.MinValue)
-            .Add(p => p.EndDateTime, DateTimeOffset.MaxValue.AddHours(-1))
-            .Add(p => p.TimeZone, minusFive)
-            .Add(p => p.EndDateTimeChanged, v => end = v));
+            .Add(p => p.StartDateTime, start)
+            .Add(p => p.EndDateTime, end)
+            .Add(p => p.TimeZone, away)
+            .Add(p => p.StartDateTimeChanged, v => firstStart = v)
+            .Add(p => p.EndDateTimeChanged, v => firstEnd = v));
         var second = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps
-            .Add(p => p.Value, (DateTimeOffset.MinValue.AddHours(1), DateTimeOffset.MaxValue))
-            .Add(p => p.TimeZone, plusTwo)
+            .Add(p => p.Value, (start, end))
+            .Add(p => p.TimeZone, away)
             .Add(p => p.ValueChanged, v => value = v));
         first.Render();
         second.Render();
 
-        Assert.Equal(DateTimeOffset.MaxValue, end);
-        Assert.Equal(TimeSpan.FromHours(-5), end!.Value.Offset);
-        Assert.Equal(DateTimeOffset.MinValue, value!.Value.Start);
-        Assert.Equal(TimeSpan.FromHours(2), value.Value.Start.Offset);
+        var (extreme, clamped) = Away < TimeSpan.Zero
+            ? (DateTimeOffset.MaxValue, new[] { firstEnd, value?.End })
+            : (DateTimeOffset.MinValue, new[] { firstStart, value?.Start });
+        Assert.All(clamped, v =>
+        {
+            Assert.Equal(extreme, v);
+            Assert.Equal(Away, v!.Value.Offset);
+        });
     }
 }
