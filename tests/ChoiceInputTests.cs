@@ -85,6 +85,18 @@ public class ChoiceInputTests : InputsTestContext
     }
 
     [Fact]
+    public void SRichSwitch_a_click_on_a_disabled_or_read_only_field_leaves_the_value()
+    {
+        var disabled = Render<SRichSwitch<bool>>(ps => ps.Add(p => p.PrimaryText, "Off").Add(p => p.Disabled, true));
+        var readOnly = Render<SRichSwitch<bool>>(ps => ps.Add(p => p.PrimaryText, "Fixed").Add(p => p.ReadOnly, true));
+
+        // The field's click reaches no handler, so nothing toggles.
+        Assert.Throws<MissingEventHandlerException>(() => disabled.Find("div").Click());
+        Assert.Throws<MissingEventHandlerException>(() => readOnly.Find("div").Click());
+        Assert.False(disabled.Instance.Value);
+    }
+
+    [Fact]
     public void SRichSwitch_a_click_on_the_switch_itself_raises_ValueChanged()
     {
         var flag = false;
@@ -95,6 +107,21 @@ public class ChoiceInputTests : InputsTestContext
         cut.Find("input[type=checkbox]").Change(true);
 
         Assert.True(flag);
+    }
+
+    [Fact]
+    public void SRichSwitch_converts_the_checked_state_with_the_given_Converter()
+    {
+        string? answer = null;
+        var cut = Render<SRichSwitch<string>>(ps => ps
+            .Add(p => p.PrimaryText, "Agree")
+            .Add(p => p.Value, "no")
+            .Add(p => p.Converter, new MudBlazor.Converter<string, bool?> { SetFunc = v => v == "yes", GetFunc = b => b == true ? "yes" : "no" })
+            .Add(p => p.ValueChanged, v => answer = v));
+
+        cut.Find("input[type=checkbox]").Change(true);
+
+        Assert.Equal("yes", answer);
     }
 
     [Fact]

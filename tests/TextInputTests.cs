@@ -21,6 +21,36 @@ public class TextInputTests : InputsTestContext
     }
 
     [Fact]
+    public void SRichTextField_binds_Text_and_converts_with_the_given_Converter()
+    {
+        string? text = null;
+        var bound = Render<SRichTextField<string>>(ps => ps
+            .Add(p => p.PrimaryText, "Name")
+            .Add(p => p.Text, "Ada")
+            .Add(p => p.TextChanged, v => text = v));
+        var weight = 0;
+        var converted = Render<SRichTextField<int>>(ps => ps
+            .Add(p => p.PrimaryText, "Weight")
+            .Add(p => p.Value, 5)
+            .Add(p => p.Converter, Kilograms)
+            .Add(p => p.ValueChanged, v => weight = v));
+
+        bound.Find("input").Change("Grace");
+        converted.Find("input").Change("7 kg");
+
+        Assert.Equal("Grace", text);
+        Assert.Equal(7, weight);
+        Assert.Equal("7 kg", converted.Find("input").GetAttribute("value"));
+        bound.Render(ps => ps.Add(p => p.Text, "Ada"));
+        Assert.Equal("Ada", bound.Find("input").GetAttribute("value"));
+    }
+
+    /// <summary>
+    /// A caller's converter that shows whole kilograms with their unit.
+    /// </summary>
+    private static MudBlazor.Converter<int, string> Kilograms => new() { SetFunc = v => $"{v} kg", GetFunc = s => int.Parse(s!.Replace(" kg", "")) };
+
+    [Fact]
     public void SRichTextField_forwards_Mask_only_for_string_and_Format_only_for_other_types()
     {
         var mask = new PatternMask("00-00");
@@ -61,6 +91,24 @@ public class TextInputTests : InputsTestContext
 
         Assert.Equal("3", area.GetAttribute("rows"));
         Assert.Equal("first\nsecond", value);
+    }
+
+    [Fact]
+    public void SRichTextArea_shows_the_value_through_the_given_Converter_or_Format()
+    {
+        var weight = 0;
+        var converted = Render<SRichTextArea<int>>(ps => ps
+            .Add(p => p.PrimaryText, "Weight")
+            .Add(p => p.Value, 5)
+            .Add(p => p.Converter, Kilograms)
+            .Add(p => p.ValueChanged, v => weight = v));
+        var formatted = Render<SRichTextArea<decimal>>(ps => ps.Add(p => p.PrimaryText, "Amount").Add(p => p.Value, 1234.5m).Add(p => p.Format, "N2"));
+
+        Assert.Equal("5 kg", converted.Find("textarea").GetAttribute("value"));
+        converted.Find("textarea").Change("7 kg");
+
+        Assert.Equal(7, weight);
+        Assert.Equal("1,234.50", formatted.Find("textarea").GetAttribute("value"));
     }
 
     [Fact]

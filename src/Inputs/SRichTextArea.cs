@@ -60,7 +60,7 @@ public class SRichTextArea<T> : SRichInputBase
     public string? AdornmentText { get; set; } = null;
 
     [Parameter]
-    public MudBlazor.Converter<T, string> Converter { get; set; } = new MudBlazor.Converter<T, string>();
+    public MudBlazor.Converter<T, string> Converter { get; set; } = new MudBlazor.DefaultConverter<T>();
 
     [Parameter]
     public CultureInfo? Culture { get; set; } = CultureInfo.InvariantCulture;
@@ -268,6 +268,8 @@ public class SRichTextArea<T> : SRichInputBase
                     AutoGrow);
                 __builder2.AddComponentParameter(26, nameof(MudBlazor.MudInput<T>.Clearable),
                     Clearable);
+                __builder2.AddComponentParameter(66, nameof(MudBlazor.MudInput<T>.Converter),
+                    Converter);
                 __builder2.AddComponentParameter(27, nameof(MudBlazor.MudInput<T>.Culture),
                     Culture);
                 __builder2.AddComponentParameter(28, nameof(MudBlazor.MudInput<T>.Disabled),
@@ -345,6 +347,9 @@ public class SRichTextArea<T> : SRichInputBase
                     EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyUp));
                 __builder2.AddComponentParameter(64, nameof(MudBlazor.MudInput<T>.ValueChanged),
                     EventCallback.Factory.Create<T>(this, ValueChanged));
+                if (Format is not null)
+                    __builder2.AddComponentParameter(67, nameof(MudBlazor.MudInput<T>.Format),
+                        Format);
                 __builder2.AddComponentReferenceCapture(65, value => { mudComponentRef = (MudBlazor.MudInput<T>)value; });
                 __builder2.CloseComponent();
             }));

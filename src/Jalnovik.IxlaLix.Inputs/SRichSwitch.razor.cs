@@ -75,7 +75,7 @@ public class SRichSwitch<T> : SRichInputBase
         builder.AddComponentParameter(2, "SecondaryText", SecondaryText);
         builder.AddComponentParameter(3, "HintText", HintText);
         builder.AddComponentParameter(4, "HintTextColor", HintTextColor);
-        builder.AddComponentParameter(5, "ActivationAreaEnabled", true);
+        builder.AddComponentParameter(5, "ActivationAreaEnabled", !Disabled && !ReadOnly);
         builder.AddComponentParameter(6, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ToggleAsync));
         builder.AddComponentParameter(7, "ShowDivider", ShowDivider);
         builder.AddComponentParameter(8, "DisableRowBreakpoint", DisableRowBreakpoint);
@@ -91,6 +91,7 @@ public class SRichSwitch<T> : SRichInputBase
             content.AddComponentParameter(17, "RequiredError", RequiredError);
             content.AddComponentParameter(18, "Validation", Validation);
             content.AddComponentParameter(19, "ChildContent", ChildContent);
+            content.AddComponentParameter(38, "Converter", Converter);
             content.AddComponentParameter(20, "Culture", Culture);
             content.AddComponentParameter(21, "Disabled", Disabled);
             content.AddComponentParameter(22, "ReadOnly", ReadOnly);
@@ -171,7 +172,7 @@ public class SRichSwitch<T> : SRichInputBase
     /// The Converter to use.
     /// </summary>
     [Parameter]
-    public MudBlazor.Converter<T, bool?> Converter { get; set; } = new();
+    public MudBlazor.Converter<T, bool?> Converter { get; set; } = new BoolConverter<T>();
 
     /// <summary>
     /// A culture info for parsing and formatting the value.

@@ -25,7 +25,7 @@ public class SRichTextField<T> : SRichInputBase
     [Parameter] public Adornment Adornment { get; set; } = Adornment.None;
     [Parameter] public string AdornmentIcon { get; set; } = null;
     [Parameter] public string AdornmentText { get; set; } = null;
-    [Parameter] public MudBlazor.Converter<T, string> Converter { get; set; } = new MudBlazor.Converter<T, string>();
+    [Parameter] public MudBlazor.Converter<T, string> Converter { get; set; } = new MudBlazor.DefaultConverter<T>();
     [Parameter] public System.Globalization.CultureInfo Culture { get; set; } = System.Globalization.CultureInfo.InvariantCulture;
     [Parameter] public string Format { get; set; } = null;
     [Parameter] public InputMode InputMode { get; set; } = InputMode.text;
@@ -88,6 +88,11 @@ public class SRichTextField<T> : SRichInputBase
         get
         {
             var forwarded = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+
+            if (Text is not null)
+            {
+                forwarded["Text"] = Text;
+            }
 
             if (SupportsMask && Mask is not null)
             {
@@ -200,6 +205,8 @@ public class SRichTextField<T> : SRichInputBase
             content.OpenComponent<MudTextField<T>>(8);
             content.AddComponentParameter(10, "Value", Value);
             content.AddComponentParameter(11, "ValueChanged", EventCallback.Factory.Create<T>(this, ValueChanged));
+            content.AddComponentParameter(9, "TextChanged", EventCallback.Factory.Create<string>(this, TextChanged));
+            content.AddComponentParameter(68, "Converter", Converter);
             content.AddComponentParameter(12, "Counter", Counter);
             content.AddComponentParameter(13, "Error", Error);
             content.AddComponentParameter(14, "ErrorId", ErrorId);
