@@ -35,6 +35,9 @@ public class UploadTests : InputsTestContext
 
         Assert.Equal(1, uploads);
         Assert.Empty(cut.FindAll(".mud-chip"));
+
+        Pick(cut, Text("c.txt"), Text("d.txt"), Text("e.txt"), Text("f.txt"));
+        Assert.Equal(["c.txt", "d.txt", "e.txt"], cut.FindAll(".mud-chip").Select(c => c.TextContent.Trim()));
     }
 
     [Fact]
@@ -121,18 +124,35 @@ public class UploadTests : InputsTestContext
 
         cut.FindAll("span.mud-badge")[0].Click();
         Assert.Empty(existing!);
+        Assert.Equal(["new.png", "notes.txt"], changed!.Select(f => f.Name));
 
         cut.FindAll("button").First(b => b.ClassList.Contains("rounded-lg")).Click();
         JSInterop.VerifyInvoke("mudFileUpload.openFilePicker");
     }
 
     [Fact]
-    public void MudUploadImageField2_warns_when_several_files_reach_a_single_file_field_and_keeps_the_selection()
+    public void Image_fields_list_an_image_over_10_MB_without_a_preview()
+    {
+        var big = InputFileContent.CreateFromBinary(new byte[10 * 1024 * 1024 + 1], "big.png", contentType: "image/png");
+        var imageField = RenderWithPopovers<MudUploadImageField<IReadOnlyList<IBrowserFile>>>(_ => { });
+        var imageField2 = RenderWithPopovers<MudUploadImageField2<IReadOnlyList<IBrowserFile>>>(_ => { });
+
+        Pick(imageField, big, Image("small.png"));
+        Pick(imageField2, big);
+
+        imageField.WaitForAssertion(() => Assert.Contains("big.png", imageField.FindAll("td").Select(td => td.TextContent.Trim())));
+        Assert.Single(imageField.FindAll("img"));
+        Assert.Contains("big.png", imageField2.Find(".mud-paper .mud-typography-body2").TextContent);
+        Assert.Empty(imageField2.FindAll("img"));
+    }
+
+    [Fact]
+    public void MudUploadImageField2_warns_when_several_files_even_past_MaximumFileCount_reach_a_single_file_field_and_keeps_the_selection()
     {
         var cut = RenderWithPopovers<MudUploadImageField2<IBrowserFile>>(ps => ps.Add(p => p.Label, "Avatar"));
         Pick(cut, Image("first.png"));
 
-        Pick(cut, Image("second.png"), Image("third.png"));
+        Pick(cut, Enumerable.Range(2, 11).Select(i => Image($"{i}.png")).ToArray());
 
         var snackbar = Services.GetRequiredService<ISnackbar>();
         Assert.Contains(snackbar.ShownSnackbars, s => s.Message == "Only one file is allowed." && s.Severity == Severity.Warning);

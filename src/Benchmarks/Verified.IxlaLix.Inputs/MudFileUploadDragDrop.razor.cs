@@ -19,7 +19,7 @@ public class MudFileUploadDragDrop : ComponentBase
 
     private void OnInputFilesChanged(InputFileChangeEventArgs e)
     {
-        var propertyFiles = e.GetMultipleFiles(MaximumFileCount);
+        var propertyFiles = e.GetMultipleFiles(e.FileCount).Take(MaximumFileCount);
         foreach (var file in propertyFiles)
         {
             uploadFileList.Add(file);

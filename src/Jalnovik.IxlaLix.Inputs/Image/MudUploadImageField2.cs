@@ -15,6 +15,7 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
 {
     private const string DefaultDragClass = "relative rounded-lg border-2 border-dashed mud-width-full mud-height-full z-10 pa-5";
     private const string DefaultDragInputClass = "mud-width-full mud-height-full absolute z-20 overflow-hidden";
+    private const long MaxPreviewSize = 10485760L;
     private const string SelectedDragInputClass = "mud-width-full mud-height-full absolute overflow-hidden";
 
     private const string UploadFileIcon = "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M14 2H6c-1.1 0-1.99.9-1.99 2L4 20c0 1.1.89 2 1.99 2H18c1.1 0 2-.9 2-2V8l-6-6zm4 18H6V4h7v5h5v11zM8 15.01l1.41 1.41L11 14.84V19h2v-4.16l1.59 1.59L16 15.01 12.01 11z\"/>";
@@ -80,7 +81,7 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
         FilePreviewUrls.Clear();
         foreach (var file in SelectedFiles)
         {
-            if (!file.ContentType.StartsWith("image/", StringComparison.OrdinalIgnoreCase))
+            if (!file.ContentType.StartsWith("image/", StringComparison.OrdinalIgnoreCase) || file.Size > MaxPreviewSize)
             {
                 continue;
             }
@@ -113,7 +114,7 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
 
         if (OnChange.HasDelegate)
         {
-            await OnChange.InvokeAsync(new List<IBrowserFile>());
+            await OnChange.InvokeAsync(SelectedFiles);
         }
     }
 
@@ -133,7 +134,7 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
 
     private async Task<string> GetImagePreviewUrlAsync(IBrowserFile file)
     {
-        await using var stream = file.OpenReadStream(10485760L);
+        await using var stream = file.OpenReadStream(MaxPreviewSize);
         using var memoryStream = new MemoryStream();
         await stream.CopyToAsync(memoryStream);
 
@@ -159,7 +160,7 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
         builder.AddComponentParameter(8, "ondragleave", EventCallback.Factory.Create<DragEventArgs>(this, ClearDragClass));
         builder.AddComponentParameter(9, "ondragend", EventCallback.Factory.Create<DragEventArgs>(this, ClearDragClass));
         builder.AddComponentParameter(10, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this, ClearDragClass));
-        builder.AddComponentParameter(11, "OnFilesChanged", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, args => OnFileChangeAsync(typeof(T) == typeof(IBrowserFile) && args.FileCount == 1 ? args.File : args.GetMultipleFiles(MaximumFileCount))));
+        builder.AddComponentParameter(11, "OnFilesChanged", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, args => OnFileChangeAsync(typeof(T) == typeof(IBrowserFile) && args.FileCount == 1 ? args.File : args.GetMultipleFiles(args.FileCount))));
         builder.AddComponentParameter(12, "InputClass", (SelectedFiles.Any() || ExistingFileUrls.Any()) ? SelectedDragInputClass : DefaultDragInputClass);
         builder.AddComponentParameter(13, "InputStyle", "opacity:0");
         builder.AddComponentParameter(14, "Class", "flex-1");

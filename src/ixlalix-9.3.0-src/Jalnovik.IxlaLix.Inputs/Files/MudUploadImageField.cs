@@ -11,6 +11,7 @@ public partial class MudUploadImageField<T> : MudFileUpload<T>
 
     private const string DefaultDragClass = "relative rounded-lg border-2 pa-10 border-dashed mud-width-full mud-height-full z-10";
     private string dragClass = DefaultDragClass;
+    private const long MaxPreviewSize = 10 * 1024 * 1024; // 10MB cap: larger files get no preview
 
     protected MudFileUpload<T> FileUpload { get; set; } = null!;
     protected List<IBrowserFile> SelectedFiles { get; set; } = [];
@@ -63,7 +64,7 @@ public partial class MudUploadImageField<T> : MudFileUpload<T>
         }
 
         FilePreviewUrls.Clear();
-        foreach (var file in SelectedFiles)
+        foreach (var file in SelectedFiles.Where(file => file.Size <= MaxPreviewSize))
         {
             FilePreviewUrls[file] = await GetImagePreviewUrlAsync(file);
         }
@@ -135,7 +136,7 @@ public partial class MudUploadImageField<T> : MudFileUpload<T>
 
     private async Task<string> GetImagePreviewUrlAsync(IBrowserFile file)
     {
-        await using var stream = file.OpenReadStream(10 * 1024 * 1024); // 10MB cap
+        await using var stream = file.OpenReadStream(MaxPreviewSize);
 
         using var memoryStream = new MemoryStream();
         await stream.CopyToAsync(memoryStream);
