@@ -88,6 +88,8 @@ namespace Jalnovik.IxlaLix.Inputs
 
         private int offsetMinutes = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalMinutes;
 
+        private DateTimeOffset knownValue;
+
         private readonly List<OffsetOption> timeZoneOptions = TimeZoneInfo.GetSystemTimeZones()
             .Select(tz => new OffsetOption
             {
@@ -100,23 +102,28 @@ namespace Jalnovik.IxlaLix.Inputs
             .ToList();
         protected override void OnInitialized()
         {
-            date = DateOnly.FromDateTime(Value.LocalDateTime);
-            time = TimeOnly.FromDateTime(Value.LocalDateTime);
+            date = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(Value, EffectiveTimeZone).DateTime);
+            time = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(Value, EffectiveTimeZone).DateTime);
 
             offsetMinutes = (int)EffectiveTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
+            knownValue = Value;
         }
         protected override async Task OnParametersSetAsync()
         {
+            // A value that the parent passed, not one this picker raised, is loaded as at the start
+            if (Value != knownValue)
+                OnInitialized();
+
             var newOffset = ShouldRenderTimeZoneSelector
                 ? TimeSpan.FromMinutes(offsetMinutes)
-                : (TimeZone ?? TimeZoneInfo.Local).GetUtcOffset(DateTime.Now);
+                : (TimeZone ?? TimeZoneInfo.Local).GetUtcOffset(date.ToDateTime(time));
 
             var newDateTime = date.ToDateTime(time);
             var newDto = new DateTimeOffset(newDateTime, newOffset);
 
             if (newDto != Value)
             {
-                Value = newDto;
+                Value = knownValue = newDto;
                 await ValueChanged.InvokeAsync(Value);
             }
         }

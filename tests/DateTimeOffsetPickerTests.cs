@@ -5,7 +5,7 @@ namespace Jalnovik.IxlaLix.Inputs.Tests;
 
 /// <summary>
 /// The date-time-offset pickers: each pick reaches the Changed callback at the selected offset, or the TimeZone's.
-/// A pick is what the inner MudBlazor picker reports through its own Changed callback.
+/// A pick is what the inner MudBlazor picker reports through its own Changed callback: a range pick is two dates at midnight.
 /// </summary>
 public class DateTimeOffsetPickerTests : InputsTestContext
 {
@@ -37,9 +37,10 @@ public class DateTimeOffsetPickerTests : InputsTestContext
     {
         DateTimeOffset? value = null;
         var cut = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps
-            .Add(p => p.Value, At(24, 18))
+            .Add(p => p.Value, new DateTimeOffset(2026, 12, 24, 18, 0, 0, TimeSpan.FromMinutes(330)))
             .Add(p => p.TimeZone, PlusFiveThirty)
             .Add(p => p.ValueChanged, v => value = v));
+        Assert.Equal(new TimeSpan(18, 0, 0), cut.FindComponent<MudTimePicker>().Instance.Time);
 
         await cut.InvokeAsync(() => cut.FindComponent<MudTimePicker>().Instance.TimeChanged.InvokeAsync(new TimeSpan(7, 0, 0)));
 
@@ -58,7 +59,7 @@ public class DateTimeOffsetPickerTests : InputsTestContext
             .Add(p => p.EndDateTimeChanged, v => end = v));
 
         await cut.InvokeAsync(() => cut.FindComponent<MudDateRangePicker>().Instance.DateRangeChanged.InvokeAsync(
-            new DateRange(new DateTime(2026, 12, 24, 9, 0, 0), new DateTime(2026, 12, 31, 17, 0, 0))));
+            new DateRange(new DateTime(2026, 12, 24), new DateTime(2026, 12, 31))));
         Assert.Equal(At(24, 9), start);
         Assert.Equal(At(31, 17), end);
 
@@ -88,7 +89,7 @@ public class DateTimeOffsetPickerTests : InputsTestContext
         Assert.True(cut.FindComponent<MudCollapse>().Instance.Expanded);
 
         await cut.InvokeAsync(() => cut.FindComponent<MudDateRangePicker>().Instance.DateRangeChanged.InvokeAsync(
-            new DateRange(new DateTime(2026, 12, 25, 9, 0, 0), new DateTime(2026, 12, 26, 17, 0, 0))));
+            new DateRange(new DateTime(2026, 12, 25), new DateTime(2026, 12, 26))));
         Assert.Equal((At(25, 9), At(26, 17)), value);
 
         await cut.InvokeAsync(() => cut.FindComponents<MudTimePicker>()[1].Instance.TimeChanged.InvokeAsync(new TimeSpan(20, 0, 0)));
@@ -119,16 +120,17 @@ public class DateTimeOffsetPickerTests : InputsTestContext
 
     /// <summary>
     /// A page that binds a range picker, so that every raised value comes back as a parameter.
-    /// RangePicker3 raises from the thread pool, as the browser's single thread allows: the page handles its events on the renderer's dispatcher.
+    /// It renders on the renderer's dispatcher, so a value raised from elsewhere does not come back.
     /// </summary>
-    private sealed class BoundRange<TPicker, TValue> : ComponentBase, IHandleEvent where TPicker : IComponent
+    private sealed class BoundRange<TPicker, TValue> : ComponentBase where TPicker : IComponent
     {
         [Parameter] public TValue Start { get; set; } = default!;
 
         [Parameter] public TValue End { get; set; } = default!;
 
-        Task IHandleEvent.HandleEventAsync(EventCallbackWorkItem callback, object? arg) =>
-            InvokeAsync(async () => { await callback.InvokeAsync(arg); StateHasChanged(); });
+        [Parameter] public TimeZoneInfo? TimeZone { get; set; }
+
+        [Parameter] public bool? ShowTimeZoneSelector { get; set; }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -137,6 +139,8 @@ public class DateTimeOffsetPickerTests : InputsTestContext
             builder.AddComponentParameter(2, "StartDateTimeChanged", EventCallback.Factory.Create<TValue>(this, v => Start = v));
             builder.AddComponentParameter(3, "EndDateTime", End);
             builder.AddComponentParameter(4, "EndDateTimeChanged", EventCallback.Factory.Create<TValue>(this, v => End = v));
+            builder.AddComponentParameter(5, "TimeZone", TimeZone);
+            builder.AddComponentParameter(6, "ShowTimeZoneSelector", ShowTimeZoneSelector);
             builder.CloseComponent();
         }
     }
@@ -152,6 +156,7 @@ public class DateTimeOffsetPickerTests : InputsTestContext
         cut.FindAll("input[type=datetime-local]")[1].Change("2027-01-15T10:00:00");
 
         cut.WaitForAssertion(() => Assert.Equal(new DateTimeOffset(2027, 1, 15, 10, 0, 0, Away), cut.Instance.End));
+        Assert.Equal(cut.Instance.End, cut.FindComponent<MudDateTimeOffsetRangePicker3>().Instance.EndDateTime);
         Assert.Equal(new DateTimeOffset(2026, 12, 24, 9, 0, 0, Away), cut.Instance.Start);
         Assert.Equal("2026-12-24T09:00:00", cut.FindAll("input[type=datetime-local]")[0].GetAttribute("value"));
     }
@@ -177,36 +182,100 @@ public class DateTimeOffsetPickerTests : InputsTestContext
     }
 
     /// <summary>
-    /// The pickers load values through the machine's LocalDateTime, so in any zone only the extreme away from the machine's offset reaches the clamp: the one at the Away offset.
+    /// An offset pick that moves a value's clock time past DateTimeOffset's range clamps it to that extreme at the picked offset.
+    /// RangePicker recomputes with the clamp when its parent renders; RangePicker2 at once.
     /// </summary>
     [Fact]
-    public void Range_pickers_clamp_the_extremes_of_DateTimeOffset_at_the_TimeZone_offset()
+    public async Task Range_pickers_clamp_a_value_that_a_picked_offset_moves_past_the_extremes_of_DateTimeOffset()
     {
-        var away = TimeZoneInfo.CreateCustomTimeZone("Away", Away, "Away", "Away");
         var (start, end) = (DateTimeOffset.MinValue.AddHours(1), DateTimeOffset.MaxValue.AddHours(-1));
-        DateTimeOffset? firstStart = null, firstEnd = null;
         (DateTimeOffset Start, DateTimeOffset End)? value = null;
-
-        var first = RenderWithPopovers<MudDateTimeOffsetRangePicker>(ps => ps
-            .Add(p => p.StartDateTime, start)
-            .Add(p => p.EndDateTime, end)
-            .Add(p => p.TimeZone, away)
-            .Add(p => p.StartDateTimeChanged, v => firstStart = v)
-            .Add(p => p.EndDateTimeChanged, v => firstEnd = v));
+        var first = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker, DateTimeOffset>>(ps => ps
+            .Add(p => p.Start, start)
+            .Add(p => p.End, end)
+            .Add(p => p.TimeZone, TimeZoneInfo.Utc)
+            .Add(p => p.ShowTimeZoneSelector, true));
         var second = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps
             .Add(p => p.Value, (start, end))
-            .Add(p => p.TimeZone, away)
+            .Add(p => p.TimeZone, TimeZoneInfo.Utc)
+            .Add(p => p.ShowTimeZoneSelector, true)
             .Add(p => p.ValueChanged, v => value = v));
-        first.Render();
-        second.Render();
 
-        var (extreme, clamped) = Away < TimeSpan.Zero
-            ? (DateTimeOffset.MaxValue, new[] { firstEnd, value?.End })
-            : (DateTimeOffset.MinValue, new[] { firstStart, value?.Start });
-        Assert.All(clamped, v =>
+        async Task PickOffset(int hours)
         {
-            Assert.Equal(extreme, v);
-            Assert.Equal(Away, v!.Value.Offset);
-        });
+            await first.InvokeAsync(() => first.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync(hours * 60));
+            first.Render();
+            await second.InvokeAsync(() => second.FindComponent<MudSelect<int>>().Instance.ValueChanged.InvokeAsync(hours * 60));
+        }
+
+        await PickOffset(3);
+        Assert.All(new[] { first.Instance.Start, value!.Value.Start }, v => Assert.Equal((DateTimeOffset.MinValue, TimeSpan.FromHours(3)), (v, v.Offset)));
+        await PickOffset(-3);
+        Assert.All(new[] { first.Instance.End, value!.Value.End }, v => Assert.Equal((DateTimeOffset.MaxValue, TimeSpan.FromHours(-3)), (v, v.Offset)));
+    }
+
+    [Fact]
+    public async Task Pickers_load_a_value_that_the_parent_assigns_later_and_raise_nothing_for_it()
+    {
+        var values = new List<DateTimeOffset>();
+        (DateTimeOffset Start, DateTimeOffset End)? pair = null;
+        var single = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps.Add(p => p.Value, At(24, 18)).Add(p => p.ValueChanged, v => values.Add(v)));
+        var range = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker, DateTimeOffset>>(ps => ps.Add(p => p.Start, At(24, 9)).Add(p => p.End, At(31, 17)));
+        var range2 = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps.Add(p => p.Value, (At(24, 9), At(31, 17))).Add(p => p.ValueChanged, v => pair = v));
+
+        single.Render(ps => ps.Add(p => p.Value, At(20, 8)));
+        range.Render(ps => ps.Add(p => p.Start, At(20, 8)));
+        range2.Render(ps => ps.Add(p => p.Value, (At(20, 8), At(21, 8))));
+
+        Assert.Empty(values);
+        Assert.Null(pair);
+        Assert.Equal(At(20, 8), range.Instance.Start);
+        Assert.Equal(new TimeSpan(8, 0, 0), range.FindComponents<MudTimePicker>()[0].Instance.Time);
+        Assert.Contains("12/20/2026 08:00 - 12/21/2026 08:00", range2.Markup);
+        await single.InvokeAsync(() => single.FindComponent<MudTimePicker>().Instance.TimeChanged.InvokeAsync(new TimeSpan(9, 0, 0)));
+        Assert.Equal([At(20, 9)], values);
+    }
+
+    /// <summary>
+    /// A zone at +01:00 that moves to +02:00 from April to October: a value there keeps the offset of its own date.
+    /// </summary>
+    private static readonly TimeZoneInfo Seasonal = TimeZoneInfo.CreateCustomTimeZone("Seasonal", TimeSpan.FromHours(1), "Seasonal", "Seasonal", "Seasonal summer",
+        [TimeZoneInfo.AdjustmentRule.CreateAdjustmentRule(DateTime.MinValue.Date, DateTime.MaxValue.Date, TimeSpan.FromHours(1),
+            TimeZoneInfo.TransitionTime.CreateFixedDateRule(new DateTime(1, 1, 1, 2, 0, 0), 4, 1),
+            TimeZoneInfo.TransitionTime.CreateFixedDateRule(new DateTime(1, 1, 1, 3, 0, 0), 10, 1))]);
+
+    [Fact]
+    public async Task Pickers_with_a_TimeZone_show_values_in_its_clock_time_and_give_each_date_its_own_offset()
+    {
+        var (summer, winter) = (new DateTimeOffset(2026, 7, 1, 9, 0, 0, TimeSpan.FromHours(2)), new DateTimeOffset(2027, 1, 10, 17, 0, 0, TimeSpan.FromHours(1)));
+        var laterWinter = winter.AddHours(1);
+        static void Same(DateTimeOffset expected, DateTimeOffset? actual) => Assert.Equal((expected, expected.Offset), (actual!.Value, actual.Value.Offset));
+        DateTimeOffset? value = null;
+        (DateTimeOffset Start, DateTimeOffset End)? pair = null;
+        var single = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps.Add(p => p.Value, summer).Add(p => p.TimeZone, Seasonal).Add(p => p.ValueChanged, v => value = v));
+        var range = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker, DateTimeOffset>>(ps => ps.Add(p => p.Start, summer).Add(p => p.End, winter).Add(p => p.TimeZone, Seasonal));
+        var range2 = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps.Add(p => p.Value, (summer, winter)).Add(p => p.TimeZone, Seasonal).Add(p => p.ValueChanged, v => pair = v));
+        var range3 = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker3, DateTimeOffset>>(ps => ps.Add(p => p.Start, summer).Add(p => p.End, winter).Add(p => p.TimeZone, Seasonal));
+        var range4 = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker4, DateTimeOffset?>>(ps => ps.Add(p => p.Start, summer).Add(p => p.End, winter).Add(p => p.TimeZone, Seasonal));
+
+        Assert.Equal(new TimeSpan(9, 0, 0), single.FindComponent<MudTimePicker>().Instance.Time);
+        Assert.Equal(new TimeSpan(9, 0, 0), range.FindComponents<MudTimePicker>()[0].Instance.Time);
+        Assert.Contains("07/01/2026 09:00 - 01/10/2027 17:00 UTC+02:00", range2.Markup);
+        Assert.Equal("2026-07-01T09:00:00", range3.FindAll("input[type=datetime-local]")[0].GetAttribute("value"));
+
+        await single.InvokeAsync(() => single.FindComponent<MudTimePicker>().Instance.TimeChanged.InvokeAsync(new TimeSpan(10, 0, 0)));
+        await range.InvokeAsync(() => range.FindComponents<MudTimePicker>()[1].Instance.TimeChanged.InvokeAsync(new TimeSpan(18, 0, 0)));
+        await range2.InvokeAsync(() => range2.FindComponents<MudTimePicker>()[1].Instance.TimeChanged.InvokeAsync(new TimeSpan(18, 0, 0)));
+        range3.FindAll("input[type=datetime-local]")[1].Change("2027-01-10T18:00:00");
+        await range4.InvokeAsync(() => range4.FindComponents<MudTimePicker>()[1].Instance.TimeChanged.InvokeAsync(new TimeSpan(18, 0, 0)));
+
+        Same(summer.AddHours(1), value);
+        Same(summer, pair!.Value.Start);
+        Same(laterWinter, pair.Value.End);
+        foreach (var (start, end) in new[] { (range.Instance.Start, range.Instance.End), (range3.Instance.Start, range3.Instance.End), (range4.Instance.Start!.Value, range4.Instance.End!.Value) })
+        {
+            Same(summer, start);
+            Same(laterWinter, end);
+        }
     }
 }

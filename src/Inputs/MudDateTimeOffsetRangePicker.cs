@@ -32,6 +32,8 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
     public string Label { get; set; } = string.Empty;
 
     bool _initialized = false;
+    DateTimeOffset _lastStart;
+    DateTimeOffset _lastEnd;
 
     int offsetMinutes = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalMinutes;
 
@@ -136,39 +138,42 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
 
     protected override async Task OnParametersSetAsync()
     {
-        if (!_initialized)
+        // Values that the parent passed, not ones this picker raised, are loaded as at the start
+        if (!_initialized || StartDateTime != _lastStart || EndDateTime != _lastEnd)
         {
-            startDate = DateOnly.FromDateTime(StartDateTime.LocalDateTime);
-            startTime = TimeOnly.FromDateTime(StartDateTime.LocalDateTime);
-            endDate = DateOnly.FromDateTime(EndDateTime.LocalDateTime);
-            endTime = TimeOnly.FromDateTime(EndDateTime.LocalDateTime);
+            startDate = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(StartDateTime, EffectiveTimeZone).DateTime);
+            startTime = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(StartDateTime, EffectiveTimeZone).DateTime);
+            endDate = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(EndDateTime, EffectiveTimeZone).DateTime);
+            endTime = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(EndDateTime, EffectiveTimeZone).DateTime);
             offsetMinutes = (int)EffectiveTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
+            (_lastStart, _lastEnd) = (StartDateTime, EndDateTime);
             _initialized = true;
             return;
         }
 
         var offset = ShouldRenderTimeZoneSelector
             ?TimeSpan.FromMinutes(offsetMinutes)
-            :EffectiveTimeZone.GetUtcOffset(DateTime.Now);
+            :EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
+        var endOffset = ShouldRenderTimeZoneSelector ? offset : EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
 
         var startLocal = ClampToDateTimeOffsetRange(startDate.ToDateTime(startTime), offset);
-        var endLocal = ClampToDateTimeOffsetRange(endDate.ToDateTime(endTime), offset);
+        var endLocal = ClampToDateTimeOffsetRange(endDate.ToDateTime(endTime), endOffset);
 
         // Normalize to guaranteed-safe DateTime
         startLocal = DateTime.SpecifyKind(startLocal, DateTimeKind.Unspecified);
         endLocal = DateTime.SpecifyKind(endLocal, DateTimeKind.Unspecified);
 
         var newStart = new DateTimeOffset(startLocal, offset);
-        var newEnd = new DateTimeOffset(endLocal, offset);
+        var newEnd = new DateTimeOffset(endLocal, endOffset);
 
         if (newStart != StartDateTime)
         {
-            await StartDateTimeChanged.InvokeAsync(newStart).ConfigureAwait(false);
+            await StartDateTimeChanged.InvokeAsync(_lastStart = newStart).ConfigureAwait(false);
         }
 
         if (newEnd != EndDateTime)
         {
-            await EndDateTimeChanged.InvokeAsync(newEnd).ConfigureAwait(false);
+            await EndDateTimeChanged.InvokeAsync(_lastEnd = newEnd).ConfigureAwait(false);
         }
 
     }
@@ -193,37 +198,37 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
         {
             if (value.Start is not null)
             {
-                var dt = value.Start.Value;
+                var dt = value.Start.Value.Date + startTime.ToTimeSpan();
                 startDate = DateOnly.FromDateTime(dt);
                 startTime = TimeOnly.FromDateTime(dt);
 
                 var offset = ShouldRenderTimeZoneSelector
                     ?TimeSpan.FromMinutes(offsetMinutes)
-                    :EffectiveTimeZone.GetUtcOffset(DateTime.Now);
+                    :EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
 
                 var newStart = new DateTimeOffset(
                     DateTime.SpecifyKind(startDate.ToDateTime(startTime), DateTimeKind.Unspecified),
                     offset);
 
                 if (newStart != StartDateTime)
-                    StartDateTimeChanged.InvokeAsync(newStart);
+                    StartDateTimeChanged.InvokeAsync(_lastStart = newStart);
             }
 
             if (value.End is not null)
             {
-                var dt = value.End.Value;
+                var dt = value.End.Value.Date + endTime.ToTimeSpan();
                 endDate = DateOnly.FromDateTime(dt);
                 endTime = TimeOnly.FromDateTime(dt);
                 var offset = ShouldRenderTimeZoneSelector
                     ?TimeSpan.FromMinutes(offsetMinutes)
-                    : EffectiveTimeZone.GetUtcOffset(DateTime.Now);
+                    : EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
 
                 var newEnd = new DateTimeOffset(
                     DateTime.SpecifyKind(endDate.ToDateTime(endTime), DateTimeKind.Unspecified),
                     offset);
 
                 if (newEnd != EndDateTime)
-                    EndDateTimeChanged.InvokeAsync(newEnd);
+                    EndDateTimeChanged.InvokeAsync(_lastEnd = newEnd);
 
             }
 
@@ -257,16 +262,17 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
     {
         var offset = ShouldRenderTimeZoneSelector
             ? TimeSpan.FromMinutes(offsetMinutes)
-            : EffectiveTimeZone.GetUtcOffset(DateTime.Now);
+            : EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
+        var endOffset = ShouldRenderTimeZoneSelector ? offset : EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
 
         var newStart = new DateTimeOffset(DateTime.SpecifyKind(startDate.ToDateTime(startTime), DateTimeKind.Unspecified), offset);
-        var newEnd = new DateTimeOffset(DateTime.SpecifyKind(endDate.ToDateTime(endTime), DateTimeKind.Unspecified), offset);
+        var newEnd = new DateTimeOffset(DateTime.SpecifyKind(endDate.ToDateTime(endTime), DateTimeKind.Unspecified), endOffset);
 
         if (newStart != StartDateTime)
-            await StartDateTimeChanged.InvokeAsync(newStart);
+            await StartDateTimeChanged.InvokeAsync(_lastStart = newStart);
 
         if (newEnd != EndDateTime)
-            await EndDateTimeChanged.InvokeAsync(newEnd);
+            await EndDateTimeChanged.InvokeAsync(_lastEnd = newEnd);
     }
 
     MudDateRangePicker? dateRangePickerRef;

@@ -31,6 +31,7 @@ public partial class MudDateTimeOffsetRangePicker2
 	public EventCallback<(DateTimeOffset Start, DateTimeOffset End)?> ValueChanged { get; set; }
 
 	private bool _initialized = false;
+	private (DateTimeOffset Start, DateTimeOffset End)? knownValue;
 
 	private DateOnly startDate;
 	private DateOnly endDate;
@@ -63,12 +64,13 @@ public partial class MudDateTimeOffsetRangePicker2
 
 	protected override async Task OnParametersSetAsync()
 	{
-		if (!_initialized)
+		// A value that the parent passed, not one this picker raised, is loaded as at the start
+		if (!_initialized || this.Value != knownValue)
 		{
 			if (this.Value.HasValue && this.Value.Value.Start > DateTimeOffset.MinValue && this.Value.Value.End > DateTimeOffset.MinValue)
 			{
-				DateTime start = this.Value.Value.Start.LocalDateTime;
-				DateTime end = this.Value.Value.End.LocalDateTime;
+				DateTime start = TimeZoneInfo.ConvertTime(this.Value.Value.Start, this.EffectiveTimeZone).DateTime;
+				DateTime end = TimeZoneInfo.ConvertTime(this.Value.Value.End, this.EffectiveTimeZone).DateTime;
 
 				startDate = DateOnly.FromDateTime(start);
 				startTime = TimeOnly.FromDateTime(start);
@@ -84,28 +86,31 @@ public partial class MudDateTimeOffsetRangePicker2
 				endTime = startTime;
 			}
 
+			offsetMinutes = (int)this.EffectiveTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
+			knownValue = this.Value;
 			_initialized = true;
 			return;
 		}
 
 		TimeSpan offset = this.ShouldRenderTimeZoneSelector
 			? TimeSpan.FromMinutes(offsetMinutes)
-			: this.EffectiveTimeZone.GetUtcOffset(DateTime.Now);
+			: this.EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
+		TimeSpan endOffset = this.ShouldRenderTimeZoneSelector ? offset : this.EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
 
 		DateTime startLocal = ClampToDateTimeOffsetRange(startDate.ToDateTime(startTime), offset);
-		DateTime endLocal = ClampToDateTimeOffsetRange(endDate.ToDateTime(endTime), offset);
+		DateTime endLocal = ClampToDateTimeOffsetRange(endDate.ToDateTime(endTime), endOffset);
 
 		startLocal = DateTime.SpecifyKind(startLocal, DateTimeKind.Unspecified);
 		endLocal = DateTime.SpecifyKind(endLocal, DateTimeKind.Unspecified);
 
 		var newStart = new DateTimeOffset(startLocal, offset);
-		var newEnd = new DateTimeOffset(endLocal, offset);
+		var newEnd = new DateTimeOffset(endLocal, endOffset);
 
 		var newValue = (newStart, newEnd);
 
 		if (this.Value == null || this.Value.Value.Start != newStart || this.Value.Value.End != newEnd)
 		{
-			await this.ValueChanged.InvokeAsync(newValue).ConfigureAwait(false);
+			await this.ValueChanged.InvokeAsync(this.Value = knownValue = newValue).ConfigureAwait(false);
 		}
 	}
 
@@ -132,12 +137,12 @@ public partial class MudDateTimeOffsetRangePicker2
 		get => new DateRange(startDate.ToDateTime(startTime), endDate.ToDateTime(endTime));
 		set
 		{
-			if (value.Start is DateTime sd)
+			if (value.Start?.Date + startTime.ToTimeSpan() is DateTime sd)
 			{
 				startDate = DateOnly.FromDateTime(sd);
 				startTime = TimeOnly.FromDateTime(sd);
 			}
-			if (value.End is DateTime ed)
+			if (value.End?.Date + endTime.ToTimeSpan() is DateTime ed)
 			{
 				endDate = DateOnly.FromDateTime(ed);
 				endTime = TimeOnly.FromDateTime(ed);
@@ -176,7 +181,7 @@ public partial class MudDateTimeOffsetRangePicker2
 	private TimeSpan EffectiveOffset
 		=> this.ShouldRenderTimeZoneSelector
 			? TimeSpan.FromMinutes(offsetMinutes)
-			: this.EffectiveTimeZone.GetUtcOffset(DateTime.Now);
+			: this.EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
 
 	private void OnExpandCollapseClick()
 	{

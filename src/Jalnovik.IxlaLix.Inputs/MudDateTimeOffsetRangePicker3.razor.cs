@@ -41,10 +41,11 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
   protected override void OnInitialized()
   {
     // Initialize local fields from the DateTimeOffset inputs
-    startDate = DateOnly.FromDateTime(StartDateTime.LocalDateTime);
-    startTime = TimeOnly.FromDateTime(StartDateTime.LocalDateTime);
-    endDate = DateOnly.FromDateTime(EndDateTime.LocalDateTime);
-    endTime = TimeOnly.FromDateTime(EndDateTime.LocalDateTime);
+    startDate = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(StartDateTime, EffectiveTimeZone).DateTime);
+    startTime = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(StartDateTime, EffectiveTimeZone).DateTime);
+    endDate = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(EndDateTime, EffectiveTimeZone).DateTime);
+    endTime = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(EndDateTime, EffectiveTimeZone).DateTime);
+    offsetMinutes = (int)EffectiveTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
 
     _lastStart = StartDateTime;
     _lastEnd = EndDateTime;
@@ -60,16 +61,16 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
     // If StartDateTime changed externally → update editable fields
     if (StartDateTime != _lastStart)
     {
-      startDate = DateOnly.FromDateTime(StartDateTime.LocalDateTime);
-      startTime = TimeOnly.FromDateTime(StartDateTime.LocalDateTime);
+      startDate = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(StartDateTime, EffectiveTimeZone).DateTime);
+      startTime = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(StartDateTime, EffectiveTimeZone).DateTime);
       _lastStart = StartDateTime;
     }
 
     // If EndDateTime changed externally → update editable fields
     if (EndDateTime != _lastEnd)
     {
-      endDate = DateOnly.FromDateTime(EndDateTime.LocalDateTime);
-      endTime = TimeOnly.FromDateTime(EndDateTime.LocalDateTime);
+      endDate = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(EndDateTime, EffectiveTimeZone).DateTime);
+      endTime = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(EndDateTime, EffectiveTimeZone).DateTime);
       _lastEnd = EndDateTime;
     }
   }
@@ -109,7 +110,7 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
         startTime = TimeOnly.FromDateTime(value.Value);
 
         // 2️⃣ THEN recompute the canonical DateTimeOffset outputs
-        _ = Task.Run(async () => await RefreshDateTimeOffsetOutputsAsync());
+        _ = RefreshDateTimeOffsetOutputsAsync();
       }
     }
   }
@@ -128,7 +129,7 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
         endDate = DateOnly.FromDateTime(value.Value);
         endTime = TimeOnly.FromDateTime(value.Value);
 
-        _ = Task.Run(async () => await RefreshDateTimeOffsetOutputsAsync());
+        _ = RefreshDateTimeOffsetOutputsAsync();
       }
     }
   }
@@ -138,7 +139,8 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
     // Determine which offset to use for UI display
     var offset = ShouldRenderTimeZoneSelector
         ? TimeSpan.FromMinutes(offsetMinutes)
-        : EffectiveTimeZone.GetUtcOffset(DateTime.Now);
+        : EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
+    var endOffset = ShouldRenderTimeZoneSelector ? offset : EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
 
     // Build the new canonical DateTimeOffset values
     var newStart = new DateTimeOffset(
@@ -147,7 +149,7 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
 
     var newEnd = new DateTimeOffset(
         DateTime.SpecifyKind(endDate.ToDateTime(endTime), DateTimeKind.Unspecified),
-        offset);
+        endOffset);
 
     // Only raise events if something actually changed; a raised value is known, so it is not reloaded as an external change
     if (newStart != StartDateTime)

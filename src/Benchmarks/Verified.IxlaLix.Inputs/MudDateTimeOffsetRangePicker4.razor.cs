@@ -56,17 +56,17 @@ public class MudDateTimeOffsetRangePicker4
 
     private async Task RefreshDateTimeOffsetOutputsAsync()
     {
-        var selectedOffset = ShouldRenderTimeZoneSelector
+        TimeSpan SelectedOffset(DateTime clock) => ShouldRenderTimeZoneSelector
             ? TimeSpan.FromMinutes(offsetMinutes)
-            : EffectiveTimeZone.GetUtcOffset(DateTime.Now);
+            : EffectiveTimeZone.GetUtcOffset(clock);
 
         var startRaw = startDatePickerRef?.Value;
         var endRaw = endDatePickerRef?.Value;
 
         if (startRaw is not null && endRaw is not null)
         {
-            var newStart = new DateTimeOffset(startRaw.Value.DateTime, selectedOffset);
-            var newEnd = new DateTimeOffset(endRaw.Value.DateTime, selectedOffset);
+            var newStart = new DateTimeOffset(startRaw.Value.DateTime, SelectedOffset(startRaw.Value.DateTime));
+            var newEnd = new DateTimeOffset(endRaw.Value.DateTime, SelectedOffset(endRaw.Value.DateTime));
 
             if (newStart != _lastStart)
                 await StartDateTimeChanged.InvokeAsync(_lastStart = newStart);
