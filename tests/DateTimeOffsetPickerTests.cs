@@ -238,6 +238,7 @@ public class DateTimeOffsetPickerTests : InputsTestContext
 
     /// <summary>
     /// A zone at +01:00 that moves to +02:00 from April to October: a value there keeps the offset of its own date.
+    /// The pickers are given the values in UTC, an offset that is not the zone's.
     /// </summary>
     private static readonly TimeZoneInfo Seasonal = TimeZoneInfo.CreateCustomTimeZone("Seasonal", TimeSpan.FromHours(1), "Seasonal", "Seasonal", "Seasonal summer",
         [TimeZoneInfo.AdjustmentRule.CreateAdjustmentRule(DateTime.MinValue.Date, DateTime.MaxValue.Date, TimeSpan.FromHours(1),
@@ -248,15 +249,15 @@ public class DateTimeOffsetPickerTests : InputsTestContext
     public async Task Pickers_with_a_TimeZone_show_values_in_its_clock_time_and_give_each_date_its_own_offset()
     {
         var (summer, winter) = (new DateTimeOffset(2026, 7, 1, 9, 0, 0, TimeSpan.FromHours(2)), new DateTimeOffset(2027, 1, 10, 17, 0, 0, TimeSpan.FromHours(1)));
-        var laterWinter = winter.AddHours(1);
+        var (summerUtc, winterUtc, laterWinter) = (summer.ToUniversalTime(), winter.ToUniversalTime(), winter.AddHours(1));
         static void Same(DateTimeOffset expected, DateTimeOffset? actual) => Assert.Equal((expected, expected.Offset), (actual!.Value, actual.Value.Offset));
         DateTimeOffset? value = null;
         (DateTimeOffset Start, DateTimeOffset End)? pair = null;
-        var single = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps.Add(p => p.Value, summer).Add(p => p.TimeZone, Seasonal).Add(p => p.ValueChanged, v => value = v));
-        var range = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker, DateTimeOffset>>(ps => ps.Add(p => p.Start, summer).Add(p => p.End, winter).Add(p => p.TimeZone, Seasonal));
-        var range2 = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps.Add(p => p.Value, (summer, winter)).Add(p => p.TimeZone, Seasonal).Add(p => p.ValueChanged, v => pair = v));
-        var range3 = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker3, DateTimeOffset>>(ps => ps.Add(p => p.Start, summer).Add(p => p.End, winter).Add(p => p.TimeZone, Seasonal));
-        var range4 = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker4, DateTimeOffset?>>(ps => ps.Add(p => p.Start, summer).Add(p => p.End, winter).Add(p => p.TimeZone, Seasonal));
+        var single = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps.Add(p => p.Value, summerUtc).Add(p => p.TimeZone, Seasonal).Add(p => p.ValueChanged, v => value = v));
+        var range = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker, DateTimeOffset>>(ps => ps.Add(p => p.Start, summerUtc).Add(p => p.End, winterUtc).Add(p => p.TimeZone, Seasonal));
+        var range2 = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps.Add(p => p.Value, (summerUtc, winterUtc)).Add(p => p.TimeZone, Seasonal).Add(p => p.ValueChanged, v => pair = v));
+        var range3 = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker3, DateTimeOffset>>(ps => ps.Add(p => p.Start, summerUtc).Add(p => p.End, winterUtc).Add(p => p.TimeZone, Seasonal));
+        var range4 = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker4, DateTimeOffset?>>(ps => ps.Add(p => p.Start, summerUtc).Add(p => p.End, winterUtc).Add(p => p.TimeZone, Seasonal));
 
         Assert.Equal(new TimeSpan(9, 0, 0), single.FindComponent<MudTimePicker>().Instance.Time);
         Assert.Equal(new TimeSpan(9, 0, 0), range.FindComponents<MudTimePicker>()[0].Instance.Time);
@@ -274,7 +275,7 @@ public class DateTimeOffsetPickerTests : InputsTestContext
         Same(laterWinter, pair.Value.End);
         foreach (var (start, end) in new[] { (range.Instance.Start, range.Instance.End), (range3.Instance.Start, range3.Instance.End), (range4.Instance.Start!.Value, range4.Instance.End!.Value) })
         {
-            Same(summer, start);
+            Assert.Equal(summer, start);
             Same(laterWinter, end);
         }
     }

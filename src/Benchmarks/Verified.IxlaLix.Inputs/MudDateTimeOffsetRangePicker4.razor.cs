@@ -48,6 +48,13 @@ public class MudDateTimeOffsetRangePicker4
             _lastEnd = EndDateTime;
         }
 
+        // With the offset selector hidden, the pickers show each value in the TimeZone's clock time, the one it is rebuilt with
+        if (!ShouldRenderTimeZoneSelector)
+        {
+            StartDateTime = StartDateTime is { } start ? TimeZoneInfo.ConvertTime(start, EffectiveTimeZone) : null;
+            EndDateTime = EndDateTime is { } end ? TimeZoneInfo.ConvertTime(end, EffectiveTimeZone) : null;
+        }
+
         await Task.CompletedTask;
     }
 
