@@ -105,7 +105,7 @@ namespace Jalnovik.IxlaLix.Inputs
             date = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(Value, EffectiveTimeZone).DateTime);
             time = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(Value, EffectiveTimeZone).DateTime);
 
-            offsetMinutes = (int)EffectiveTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
+            offsetMinutes = (int)EffectiveTimeZone.GetUtcOffset(date.ToDateTime(time)).TotalMinutes;
             knownValue = Value;
         }
         protected override async Task OnParametersSetAsync()

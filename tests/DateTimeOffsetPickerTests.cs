@@ -238,7 +238,7 @@ public class DateTimeOffsetPickerTests : InputsTestContext
 
     /// <summary>
     /// A zone at +01:00 that moves to +02:00 from April to October: a value there keeps the offset of its own date.
-    /// The pickers are given the values in UTC, an offset that is not the zone's.
+    /// The pickers are given the values in UTC, an offset that is not the zone's; an offset selector starts at the offset of the value's date.
     /// </summary>
     private static readonly TimeZoneInfo Seasonal = TimeZoneInfo.CreateCustomTimeZone("Seasonal", TimeSpan.FromHours(1), "Seasonal", "Seasonal", "Seasonal summer",
         [TimeZoneInfo.AdjustmentRule.CreateAdjustmentRule(DateTime.MinValue.Date, DateTime.MaxValue.Date, TimeSpan.FromHours(1),
@@ -254,6 +254,7 @@ public class DateTimeOffsetPickerTests : InputsTestContext
         DateTimeOffset? value = null;
         (DateTimeOffset Start, DateTimeOffset End)? pair = null;
         var single = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps.Add(p => p.Value, summerUtc).Add(p => p.TimeZone, Seasonal).Add(p => p.ValueChanged, v => value = v));
+        var withSelector = RenderWithPopovers<MudDateTimeOffsetPicker>(ps => ps.Add(p => p.Value, summerUtc).Add(p => p.TimeZone, Seasonal).Add(p => p.ShowTimeZoneSelector, true).Add(p => p.ValueChanged, v => value = v));
         var range = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker, DateTimeOffset>>(ps => ps.Add(p => p.Start, summerUtc).Add(p => p.End, winterUtc).Add(p => p.TimeZone, Seasonal));
         var range2 = RenderWithPopovers<MudDateTimeOffsetRangePicker2>(ps => ps.Add(p => p.Value, (summerUtc, winterUtc)).Add(p => p.TimeZone, Seasonal).Add(p => p.ValueChanged, v => pair = v));
         var range3 = RenderWithPopovers<BoundRange<MudDateTimeOffsetRangePicker3, DateTimeOffset>>(ps => ps.Add(p => p.Start, summerUtc).Add(p => p.End, winterUtc).Add(p => p.TimeZone, Seasonal));
@@ -261,8 +262,10 @@ public class DateTimeOffsetPickerTests : InputsTestContext
 
         Assert.Equal(new TimeSpan(9, 0, 0), single.FindComponent<MudTimePicker>().Instance.Time);
         Assert.Equal(new TimeSpan(9, 0, 0), range.FindComponents<MudTimePicker>()[0].Instance.Time);
+        Assert.Equal(120, withSelector.FindComponent<MudSelect<int>>().Instance.Value);
         Assert.Contains("07/01/2026 09:00 - 01/10/2027 17:00 UTC+02:00", range2.Markup);
         Assert.Equal("2026-07-01T09:00:00", range3.FindAll("input[type=datetime-local]")[0].GetAttribute("value"));
+        Assert.Null(value);
 
         await single.InvokeAsync(() => single.FindComponent<MudTimePicker>().Instance.TimeChanged.InvokeAsync(new TimeSpan(10, 0, 0)));
         await range.InvokeAsync(() => range.FindComponents<MudTimePicker>()[1].Instance.TimeChanged.InvokeAsync(new TimeSpan(18, 0, 0)));

@@ -145,7 +145,7 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
             startTime = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(StartDateTime, EffectiveTimeZone).DateTime);
             endDate = DateOnly.FromDateTime(TimeZoneInfo.ConvertTime(EndDateTime, EffectiveTimeZone).DateTime);
             endTime = TimeOnly.FromDateTime(TimeZoneInfo.ConvertTime(EndDateTime, EffectiveTimeZone).DateTime);
-            offsetMinutes = (int)EffectiveTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
+            offsetMinutes = (int)EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime)).TotalMinutes;
             (_lastStart, _lastEnd) = (StartDateTime, EndDateTime);
             _initialized = true;
             return;

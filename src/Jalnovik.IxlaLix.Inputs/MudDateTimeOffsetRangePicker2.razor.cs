@@ -86,7 +86,7 @@ public partial class MudDateTimeOffsetRangePicker2
 				endTime = startTime;
 			}
 
-			offsetMinutes = (int)this.EffectiveTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
+			offsetMinutes = (int)this.EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime)).TotalMinutes;
 			knownValue = this.Value;
 			_initialized = true;
 			return;
