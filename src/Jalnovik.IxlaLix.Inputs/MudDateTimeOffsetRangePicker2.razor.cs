@@ -92,9 +92,7 @@ public partial class MudDateTimeOffsetRangePicker2
 			return;
 		}
 
-		TimeSpan offset = this.ShouldRenderTimeZoneSelector
-			? TimeSpan.FromMinutes(offsetMinutes)
-			: this.EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
+		TimeSpan offset = this.EffectiveOffset;
 		TimeSpan endOffset = this.ShouldRenderTimeZoneSelector ? offset : this.EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
 
 		DateTime startLocal = ClampToDateTimeOffsetRange(startDate.ToDateTime(startTime), offset);
