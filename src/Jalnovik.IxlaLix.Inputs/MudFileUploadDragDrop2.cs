@@ -16,9 +16,9 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
 {
     const string DefaultDragClass = "relative rounded-lg border-2 pa-10 border-dashed mud-width-full mud-height-full z-10";
 
-    const string UploadFileIcon = "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M14 2H6c-1.1 0-1.99.9-1.99 2L4 20c0 1.1.89 2 1.99 2H18c1.1 0 2-.9 2-2V8l-6-6zm4 18H6V4h7v5h5v11zM8 15.01l1.41 1.41L11 14.84V19h2v-4.16l1.59 1.59L16 15.01 12.01 11z\"/>";
-    const string DeleteIcon = "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M16 9v10H8V9h8m-1.5-6h-5l-1 1H5v2h14V4h-3.5l-1-1zM18 7H6v12c0 1.1.9 2 2 2h8c1.1 0 2-.9 2-2V7z\"/>";
-    const string DownloadIcon = "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M19 9h-4V3H9v6H5l7 7 7-7zm-8 2V5h2v6h1.17L12 13.17 9.83 11H11zm-6 7h14v2H5z\"/>";
+    const string UploadFileIcon = Icons.Material.Filled.UploadFile;
+    const string DeleteIcon = Icons.Material.Outlined.Delete;
+    const string DownloadIcon = Icons.Material.Outlined.Download;
 
     protected MudFileUpload<T> FileUpload { get; set; } = null!;
 

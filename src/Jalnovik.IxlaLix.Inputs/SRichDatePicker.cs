@@ -59,7 +59,7 @@ public class SRichDatePicker : SRichInputBase
     public Adornment Adornment { get; set; } = Adornment.End;
 
     [Parameter]
-    public string AdornmentIcon { get; set; } = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17 12h-5v5h5v-5zM16 1v2H8V1H6v2H5c-1.11 0-1.99.9-1.99 2L3 19c0 1.1.89 2 2 2h14c1.1 0 2-.9 2-2V5c0-1.1-.9-2-2-2h-1V1h-2zm3 18H5V8h14v11z\"/>";
+    public string AdornmentIcon { get; set; } = Icons.Material.Filled.Event;
 
     [Parameter]
     public MudBlazor.Converter<DateTime?, string> Converter { get; set; } = new MudBlazor.Converter<DateTime?, string>();
@@ -223,10 +223,10 @@ public class SRichDatePicker : SRichInputBase
     public RenderFragment<MudPicker<DateTime?>> PickerActions { get; set; }
 
     [Parameter]
-    public string NextIcon { get; set; } = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M10 6L8.59 7.41 13.17 12l-4.58 4.59L10 18l6-6z\"/>";
+    public string NextIcon { get; set; } = Icons.Material.Filled.ChevronRight;
 
     [Parameter]
-    public string PreviousIcon { get; set; } = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M15.41 7.41L14 6l-6 6 6 6 1.41-1.41L10.83 12z\"/>";
+    public string PreviousIcon { get; set; } = Icons.Material.Filled.ChevronLeft;
 
     [Parameter]
     public Orientation Orientation { get; set; } = Orientation.Portrait;

@@ -139,7 +139,7 @@ namespace Jalnovik.IxlaLix.Inputs
                     stackContent.AddComponentParameter(29, "DropShadow", UserUIPreferences.CurrentAppTheme.ButtonDropShadow);
                     stackContent.AddComponentParameter(30, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ResetAsync));
                     stackContent.AddComponentParameter(31, "Disabled", Math.Abs(Value - 1.0f) < 0.001f);
-                    stackContent.AddComponentParameter(32, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17.65 6.35C16.2 4.9 14.21 4 12 4c-4.42 0-7.99 3.58-7.99 8s3.57 8 7.99 8c3.73 0 6.84-2.55 7.73-6h-2.08c-.82 2.33-3.04 4-5.65 4-3.31 0-6-2.69-6-6s2.69-6 6-6c1.66 0 3.14.69 4.22 1.78L13 11h7V4l-2.35 2.35z\"/>");
+                    stackContent.AddComponentParameter(32, "Icon", Icons.Material.Filled.Refresh);
                     stackContent.CloseComponent();
                 }));
                 fieldContent.CloseComponent();

@@ -331,14 +331,14 @@ namespace Jalnovik.IxlaLix.Inputs
         /// </summary>
         [Parameter]
         public string ClearIcon { get; set; } =
-            "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 6.41L17.59 5 12 10.59 6.41 5 5 6.41 10.59 12 5 17.59 6.41 19 12 13.41 17.59 19 19 17.59 13.41 12z\"/>";
+            Icons.Material.Filled.Clear;
 
         /// <summary>
         /// Custom popover close icon
         /// </summary>
         [Parameter]
         public string CloseIcon { get; set; } =
-            "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M7 14l5-5 5 5z\"/>";
+            Icons.Material.Filled.ArrowDropUp;
 
         /// <summary>
         /// The size of the Clearable Icon
@@ -369,7 +369,7 @@ namespace Jalnovik.IxlaLix.Inputs
         /// </summary>
         [Parameter]
         public string OpenIcon { get; set; } =
-            "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M7 10l5 5 5-5z\"/>";
+            Icons.Material.Filled.ArrowDropDown;
 
         /// <summary>
         /// CSS classes applied to the outer element.
@@ -455,14 +455,14 @@ namespace Jalnovik.IxlaLix.Inputs
         /// </summary>
         [Parameter]
         public string CheckedIcon { get; set; } =
-            "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 3H5c-1.11 0-2 .9-2 2v14c0 1.1.89 2 2 2h14c1.11 0 2-.9 2-2V5c0-1.1-.89-2-2-2zm-9 14l-5-5 1.41-1.41L10 14.17l7.59-7.59L19 8l-9 9z\"/>";
+            Icons.Material.Filled.CheckBox;
 
         /// <summary>
         /// Icon that is being shown when a MudSelectItem is not selected to indicate the result.
         /// </summary>
         [Parameter]
         public string UncheckedIcon { get; set; } =
-            "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 5v14H5V5h14m0-2H5c-1.1 0-2 .9-2 2v14c0 1.1.9 2 2 2h14c1.1 0 2-.9 2-2V5c0-1.1-.9-2-2-2z\"/>";
+            Icons.Material.Filled.CheckBoxOutlineBlank;
 
         /// <summary>
         /// Icon that is being shown at the "Select All" checkbox to indicate the result.
@@ -470,7 +470,7 @@ namespace Jalnovik.IxlaLix.Inputs
         /// </summary>
         [Parameter]
         public string IndeterminateIcon { get; set; } =
-            "<g><rect fill=\"none\" height=\"24\" width=\"24\"/></g><g><g><g><path d=\"M19,3H5C3.9,3,3,3.9,3,5v14c0,1.1,0.9,2,2,2h14c1.1,0,2-0.9,2-2V5C21,3.9,20.1,3,19,3z M17,13H7v-2h10V13z\"/></g></g></g>";
+            Icons.Material.Filled.IndeterminateCheckBox;
 
         /// <summary>
         /// The list-CSS is being applied to the list of selectable options.

@@ -135,7 +135,7 @@ public class SRichTextArea<T> : SRichInputBase
     public MudBlazor.Color AdornmentColor { get; set; } = MudBlazor.Color.Default;
 
     [Parameter]
-    public string ClearIcon { get; set; } = """<path d="M0 0h24v24H0z" fill="none"/><path d="M19 6.41L17.59 5 12 10.59 6.41 5 5 6.41 10.59 12 5 17.59 6.41 19 12 13.41 17.59 19 19 17.59 13.41 12z"/>""";
+    public string ClearIcon { get; set; } = MudBlazor.Icons.Material.Filled.Clear;
 
     [Parameter]
     public MudBlazor.Size IconSize { get; set; } = MudBlazor.Size.Medium;

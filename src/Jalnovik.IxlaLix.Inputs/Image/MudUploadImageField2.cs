@@ -18,10 +18,10 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
     private const long MaxPreviewSize = 10485760L;
     private const string SelectedDragInputClass = "mud-width-full mud-height-full absolute overflow-hidden";
 
-    private const string UploadFileIcon = "<path d=\"M0 0h24v24H0V0z\" fill=\"none\"/><path d=\"M14 2H6c-1.1 0-1.99.9-1.99 2L4 20c0 1.1.89 2 1.99 2H18c1.1 0 2-.9 2-2V8l-6-6zm4 18H6V4h7v5h5v11zM8 15.01l1.41 1.41L11 14.84V19h2v-4.16l1.59 1.59L16 15.01 12.01 11z\"/>";
-    private const string CloseIcon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 6.41L17.59 5 12 10.59 6.41 5 5 6.41 10.59 12 5 17.59 6.41 19 12 13.41 17.59 19 19 17.59 13.41 12z\"/>";
-    private const string FileIcon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M6 2c-1.1 0-1.99.9-1.99 2L4 20c0 1.1.89 2 1.99 2H18c1.1 0 2-.9 2-2V8l-6-6H6zm7 7V3.5L18.5 9H13z\"/>";
-    private const string AddIcon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.48 2 2 6.48 2 12s4.48 10 10 10 10-4.48 10-10S17.52 2 12 2zm5 11h-4v4h-2v-4H7v-2h4V7h2v4h4v2z\"/>";
+    private const string UploadFileIcon = Icons.Material.Filled.UploadFile;
+    private const string CloseIcon = Icons.Material.Filled.Close;
+    private const string FileIcon = Icons.Material.Filled.InsertDriveFile;
+    private const string AddIcon = Icons.Material.Filled.AddCircle;
 
     protected MudFileUpload<T>? FileUpload { get; set; }
 

@@ -37,7 +37,7 @@ public class SRichTextField<T> : SRichInputBase
     #region from TextField<T>
     [Parameter] public string AdornmentAriaLabel { get; set; } = null;
     [Parameter] public Color AdornmentColor { get; set; } = Color.Default;
-    [Parameter] public string ClearIcon { get; set; } = """<path d="M0 0h24v24H0z" fill="none"/><path d="M19 6.41L17.59 5 12 10.59 6.41 5 5 6.41 10.59 12 5 17.59 6.41 19 12 13.41 17.59 19 19 17.59 13.41 12z"/>""";
+    [Parameter] public string ClearIcon { get; set; } = Icons.Material.Filled.Clear;
     [Parameter] public Size IconSize { get; set; } = Size.Medium;
     [Parameter] public bool ShrinkLabel { get; set; } = MudBlazor.MudGlobal.InputDefaults.ShrinkLabel;
 
