@@ -70,7 +70,7 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
             fieldContent.OpenComponent<MudStack>(6);
             fieldContent.AddComponentParameter(7, "Row", true);
             fieldContent.AddComponentParameter(8, "Breakpoint", Breakpoint.SmAndDown);
-            fieldContent.AddComponentParameter(9, "StretchItems", (StretchItems?)StretchItems.All);
+            fieldContent.AddComponentParameter(9, "StretchItems", StretchItems.All);
             fieldContent.AddAttribute(10, "ChildContent", (RenderFragment)(stackContent =>
             {
                 stackContent.OpenComponent<MudDateRangePicker>(11);

@@ -184,7 +184,7 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
       fieldContent.OpenComponent<MudStack>(6);
       fieldContent.AddComponentParameter(7, "Row", true);
       fieldContent.AddComponentParameter(8, "Breakpoint", Breakpoint.SmAndDown);
-      fieldContent.AddComponentParameter(9, "StretchItems", (StretchItems?)StretchItems.All);
+      fieldContent.AddComponentParameter(9, "StretchItems", StretchItems.All);
       fieldContent.AddAttribute(10, "ChildContent", (RenderFragment)(stackContent =>
       {
         stackContent.OpenComponent<MudTextField<DateTime?>>(11);

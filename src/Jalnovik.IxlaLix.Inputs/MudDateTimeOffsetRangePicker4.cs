@@ -126,7 +126,7 @@ public class MudDateTimeOffsetRangePicker4
             fieldContent.OpenComponent<MudStack>(6);
             fieldContent.AddComponentParameter(7, "Row", true);
             fieldContent.AddComponentParameter(8, "Breakpoint", Breakpoint.SmAndDown);
-            fieldContent.AddComponentParameter(9, "StretchItems", (StretchItems?)StretchItems.All);
+            fieldContent.AddComponentParameter(9, "StretchItems", StretchItems.All);
             fieldContent.AddComponentParameter(10, "ChildContent", (RenderFragment)(stackContent =>
             {
                 stackContent.OpenComponent<MudDateTimeOffsetPicker2>(11);

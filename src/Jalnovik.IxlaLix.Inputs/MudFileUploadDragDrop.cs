@@ -19,8 +19,7 @@ public class MudFileUploadDragDrop : ComponentBase
 
     private void OnInputFilesChanged(InputFileChangeEventArgs e)
     {
-        var propertyFiles = e.GetMultipleFiles(e.FileCount).Take(MaximumFileCount);
-        foreach (var file in propertyFiles)
+        foreach (var file in e.GetMultipleFiles(e.FileCount).Take(MaximumFileCount))
         {
             uploadFileList.Add(file);
             uploadFileNameList.Add(file.Name);
@@ -74,7 +73,7 @@ public class MudFileUploadDragDrop : ComponentBase
                 foreach (var fileName in uploadFileNameList)
                 {
                     paperContent.OpenComponent<MudChip<string>>(18);
-                    paperContent.AddComponentParameter(19, "Color", (Color?)Color.Dark);
+                    paperContent.AddComponentParameter(19, "Color", Color.Dark);
                     paperContent.AddComponentParameter(20, "Text", fileName);
                     paperContent.CloseComponent();
                 }

@@ -181,7 +181,7 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
             builder.CloseComponent();
 
             builder.OpenComponent<MudDataGrid<IBrowserFile>>(56);
-            builder.AddComponentParameter(57, "Items", (IEnumerable<IBrowserFile>)SelectedFiles);
+            builder.AddComponentParameter(57, "Items", SelectedFiles);
             builder.AddComponentParameter(58, "Elevation", 0);
             builder.AddAttribute(59, "Columns", (RenderFragment)BuildSelectedFileColumns);
             builder.CloseComponent();
@@ -196,7 +196,7 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
             builder.CloseComponent();
 
             builder.OpenComponent<MudDataGrid<string>>(87);
-            builder.AddComponentParameter(88, "Items", (IEnumerable<string>)ExistingFileUrls);
+            builder.AddComponentParameter(88, "Items", ExistingFileUrls);
             builder.AddComponentParameter(89, "Elevation", 0);
             builder.AddAttribute(90, "Columns", (RenderFragment)BuildExistingFileColumns);
             builder.CloseComponent();
@@ -217,8 +217,8 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
         builder.AddAttribute(15, "ChildContent", (RenderFragment)(paper =>
         {
             paper.OpenComponent<MudStack>(16);
-            paper.AddComponentParameter(17, "Justify", (Justify?)Justify.Center);
-            paper.AddComponentParameter(18, "AlignItems", (AlignItems?)AlignItems.Center);
+            paper.AddComponentParameter(17, "Justify", Justify.Center);
+            paper.AddComponentParameter(18, "AlignItems", AlignItems.Center);
             paper.AddAttribute(19, "ChildContent", (RenderFragment)(stack =>
             {
                 stack.OpenComponent<MudIcon>(20);
@@ -242,7 +242,7 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
         builder.CloseComponent();
 
         builder.OpenComponent<MudStack>(35);
-        builder.AddComponentParameter(36, "Justify", (Justify?)Justify.SpaceBetween);
+        builder.AddComponentParameter(36, "Justify", Justify.SpaceBetween);
         builder.AddComponentParameter(37, "Row", true);
         builder.AddAttribute(38, "ChildContent", (RenderFragment)(stack =>
         {
@@ -268,8 +268,8 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
         builder.OpenComponent<PropertyColumn<IBrowserFile, string>>(60);
         builder.AddComponentParameter(61, "Property", (System.Linq.Expressions.Expression<Func<IBrowserFile, string>>)(x => x.Name));
         builder.AddComponentParameter(62, "Title", "File Name");
-        builder.AddComponentParameter(63, "Sortable", (bool?)false);
-        builder.AddComponentParameter(64, "Filterable", (bool?)false);
+        builder.AddComponentParameter(63, "Sortable", false);
+        builder.AddComponentParameter(64, "Filterable", false);
         builder.CloseComponent();
 
         builder.OpenComponent<TemplateColumn<IBrowserFile>>(66);
@@ -300,8 +300,8 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
     {
         builder.OpenComponent<TemplateColumn<string>>(91);
         builder.AddComponentParameter(92, "Title", "Name");
-        builder.AddComponentParameter(93, "Sortable", (bool?)false);
-        builder.AddComponentParameter(94, "Filterable", (bool?)false);
+        builder.AddComponentParameter(93, "Sortable", false);
+        builder.AddComponentParameter(94, "Filterable", false);
         builder.AddAttribute(95, "CellTemplate", (RenderFragment<CellContext<string>>)(item => cell =>
         {
             cell.OpenComponent<MudTooltip>(96);

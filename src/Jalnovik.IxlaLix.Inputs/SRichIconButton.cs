@@ -90,7 +90,7 @@ public class SRichIconButton : SRichInputBase
     public override async Task SetParametersAsync(ParameterView parameters)
     {
         // Only set UI pref variant settings if no explicit variant provided in parameters
-        var variantWasSet = parameters.TryGetValue<Variant>("Variant", out var variantValue);
+        var variantWasSet = parameters.TryGetValue<Variant>("Variant", out _);
         if (!variantWasSet)
         {
             Variant = UserUIPreferences.CurrentAppTheme.FormVariant;

@@ -706,7 +706,7 @@ namespace Jalnovik.IxlaLix.Inputs
                 select.AddComponentParameter(93, "ValueChanged", EventCallback.Factory.Create<T>(this, ValueChanged));
 
                 select.AddComponentParameter(94, "ChildContent", (RenderFragment)(content => content.AddContent(95, ChildContent)));
-                select.SetKey(Key ?? (object)Value);
+                select.SetKey(Key ?? Value);
                 select.AddComponentReferenceCapture(96, component => mudComponentRef = (MudSelect<T>)component);
                 select.CloseComponent();
             }));

@@ -495,8 +495,8 @@ namespace Jalnovik.IxlaLix.Inputs
 		/// <returns>A task that completes when the parameters have been set</returns>
 		public override Task SetParametersAsync(ParameterView parameters)
 		{
-			var marginWasSet = parameters.TryGetValue<Margin>(nameof(Margin), out var margin);
-			var variantWasSet = parameters.TryGetValue<Variant>(nameof(Variant), out var variant);
+			var marginWasSet = parameters.TryGetValue<Margin>(nameof(Margin), out _);
+			var variantWasSet = parameters.TryGetValue<Variant>(nameof(Variant), out _);
 			var amPm = parameters.TryGetValue<bool>(nameof(AmPm), out var amPmValue) ? amPmValue : AmPm;
 
 			if (!marginWasSet)

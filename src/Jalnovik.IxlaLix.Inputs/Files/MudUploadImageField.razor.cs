@@ -124,14 +124,12 @@ public partial class MudUploadImageField<T> : MudFileUpload<T>
         const long KB = 1024;
         const long MB = 1024 * KB;
 
-        string size = bytes switch
+        return bytes switch
         {
             >= MB => $"{bytes / (double)MB:0.##} MB",
             >= KB => $"{bytes / (double)KB:0.#} KB",
             _ => $"{bytes} B"
         };
-
-        return size;
     }
 
     private async Task<string> GetImagePreviewUrlAsync(IBrowserFile file)

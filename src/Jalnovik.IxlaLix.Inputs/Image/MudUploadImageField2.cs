@@ -323,8 +323,8 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
             paper.OpenComponent<MudImage>(4);
             if (thumbnail)
             {
-                paper.AddComponentParameter(5, "Height", (int?)120);
-                paper.AddComponentParameter(6, "Width", (int?)120);
+                paper.AddComponentParameter(5, "Height", 120);
+                paper.AddComponentParameter(6, "Width", 120);
             }
             paper.AddComponentParameter(7, "ObjectFit", ObjectFit.Contain);
             paper.AddComponentParameter(8, "ObjectPosition", ObjectPosition.Center);
