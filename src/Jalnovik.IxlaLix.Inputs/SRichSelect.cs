@@ -602,16 +602,16 @@ namespace Jalnovik.IxlaLix.Inputs
 
         private MudSelect<T> mudComponentRef;
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenComponent<SRichInputField>(0);
-            __builder.AddComponentParameter(1, "PrimaryText", PrimaryText);
-            __builder.AddComponentParameter(2, "SecondaryText", SecondaryText);
-            __builder.AddComponentParameter(3, "HintText", HintText);
-            __builder.AddComponentParameter(4, "HintTextColor", HintTextColor);
-            __builder.AddComponentParameter(5, "ShowDivider", ShowDivider);
-            __builder.AddComponentParameter(6, "DisableRowBreakpoint", DisableRowBreakpoint);
-            __builder.AddComponentParameter(7, "ChildContent", (RenderFragment)(select =>
+            builder.OpenComponent<SRichInputField>(0);
+            builder.AddComponentParameter(1, "PrimaryText", PrimaryText);
+            builder.AddComponentParameter(2, "SecondaryText", SecondaryText);
+            builder.AddComponentParameter(3, "HintText", HintText);
+            builder.AddComponentParameter(4, "HintTextColor", HintTextColor);
+            builder.AddComponentParameter(5, "ShowDivider", ShowDivider);
+            builder.AddComponentParameter(6, "DisableRowBreakpoint", DisableRowBreakpoint);
+            builder.AddComponentParameter(7, "ChildContent", (RenderFragment)(select =>
             {
                 select.OpenComponent<MudSelect<T>>(8);
                 select.AddComponentParameter(9, "SelectedValues", SelectedValues);
@@ -710,7 +710,7 @@ namespace Jalnovik.IxlaLix.Inputs
                 select.AddComponentReferenceCapture(96, component => mudComponentRef = (MudSelect<T>)component);
                 select.CloseComponent();
             }));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
     }
 }

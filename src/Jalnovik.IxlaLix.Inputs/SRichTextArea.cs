@@ -213,146 +213,146 @@ public class SRichTextArea<T> : SRichInputBase
         await base.SetParametersAsync(parameters).ConfigureAwait(false);
     }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<SRichInputField>(0);
-        __builder.AddComponentParameter(1, nameof(SRichInputField.PrimaryText),
+        builder.OpenComponent<SRichInputField>(0);
+        builder.AddComponentParameter(1, nameof(SRichInputField.PrimaryText),
             PrimaryText);
-        __builder.AddComponentParameter(2, nameof(SRichInputField.SecondaryText),
+        builder.AddComponentParameter(2, nameof(SRichInputField.SecondaryText),
             SecondaryText);
-        __builder.AddComponentParameter(3, nameof(SRichInputField.HintText),
+        builder.AddComponentParameter(3, nameof(SRichInputField.HintText),
             HintText);
-        __builder.AddComponentParameter(4, nameof(SRichInputField.HintTextColor),
+        builder.AddComponentParameter(4, nameof(SRichInputField.HintTextColor),
             HintTextColor);
-        __builder.AddComponentParameter(5, nameof(SRichInputField.ShowDivider),
+        builder.AddComponentParameter(5, nameof(SRichInputField.ShowDivider),
             ShowDivider);
-        __builder.AddComponentParameter(6, nameof(SRichInputField.DisableRowBreakpoint),
+        builder.AddComponentParameter(6, nameof(SRichInputField.DisableRowBreakpoint),
             DisableRowBreakpoint);
-        __builder.AddAttribute(7, nameof(SRichInputField.ChildContent),
-            (RenderFragment)(__builder2 =>
+        builder.AddAttribute(7, nameof(SRichInputField.ChildContent),
+            (RenderFragment)(content =>
             {
-                __builder2.OpenComponent<MudBlazor.MudInput<T>>(8);
-                __builder2.AddComponentParameter(9, nameof(MudBlazor.MudInput<T>.Value),
+                content.OpenComponent<MudBlazor.MudInput<T>>(8);
+                content.AddComponentParameter(9, nameof(MudBlazor.MudInput<T>.Value),
                     Value);
-                __builder2.AddComponentParameter(10, nameof(MudBlazor.MudInput<T>.Counter),
+                content.AddComponentParameter(10, nameof(MudBlazor.MudInput<T>.Counter),
                     Counter);
-                __builder2.AddComponentParameter(11, nameof(MudBlazor.MudInput<T>.Error),
+                content.AddComponentParameter(11, nameof(MudBlazor.MudInput<T>.Error),
                     Error);
-                __builder2.AddComponentParameter(12, nameof(MudBlazor.MudInput<T>.ErrorId),
+                content.AddComponentParameter(12, nameof(MudBlazor.MudInput<T>.ErrorId),
                     ErrorId);
-                __builder2.AddComponentParameter(13, nameof(MudBlazor.MudInput<T>.ErrorText),
+                content.AddComponentParameter(13, nameof(MudBlazor.MudInput<T>.ErrorText),
                     ErrorText);
-                __builder2.AddComponentParameter(14, nameof(MudBlazor.MudInput<T>.For),
+                content.AddComponentParameter(14, nameof(MudBlazor.MudInput<T>.For),
                     For);
-                __builder2.AddComponentParameter(15, nameof(MudBlazor.MudInput<T>.HelperId),
+                content.AddComponentParameter(15, nameof(MudBlazor.MudInput<T>.HelperId),
                     HelperId);
-                __builder2.AddComponentParameter(16, nameof(MudBlazor.MudInput<T>.MaxLength),
+                content.AddComponentParameter(16, nameof(MudBlazor.MudInput<T>.MaxLength),
                     MaxLength);
-                __builder2.AddComponentParameter(17, nameof(MudBlazor.MudInput<T>.Pattern),
+                content.AddComponentParameter(17, nameof(MudBlazor.MudInput<T>.Pattern),
                     Pattern);
-                __builder2.AddComponentParameter(18, nameof(MudBlazor.MudInput<T>.Required),
+                content.AddComponentParameter(18, nameof(MudBlazor.MudInput<T>.Required),
                     Required);
-                __builder2.AddComponentParameter(19, nameof(MudBlazor.MudInput<T>.RequiredError),
+                content.AddComponentParameter(19, nameof(MudBlazor.MudInput<T>.RequiredError),
                     RequiredError);
-                __builder2.AddComponentParameter(20, nameof(MudBlazor.MudInput<T>.Validation),
+                content.AddComponentParameter(20, nameof(MudBlazor.MudInput<T>.Validation),
                     Validation);
-                __builder2.AddComponentParameter(21, nameof(MudBlazor.MudInput<T>.Adornment),
+                content.AddComponentParameter(21, nameof(MudBlazor.MudInput<T>.Adornment),
                     Adornment);
-                __builder2.AddComponentParameter(22, nameof(MudBlazor.MudInput<T>.AdornmentIcon),
+                content.AddComponentParameter(22, nameof(MudBlazor.MudInput<T>.AdornmentIcon),
                     AdornmentIcon);
-                __builder2.AddComponentParameter(23, nameof(MudBlazor.MudInput<T>.AdornmentText),
+                content.AddComponentParameter(23, nameof(MudBlazor.MudInput<T>.AdornmentText),
                     AdornmentText);
-                __builder2.AddComponentParameter(24, nameof(MudBlazor.MudInput<T>.AutoFocus),
+                content.AddComponentParameter(24, nameof(MudBlazor.MudInput<T>.AutoFocus),
                     AutoFocus);
-                __builder2.AddComponentParameter(25, nameof(MudBlazor.MudInput<T>.AutoGrow),
+                content.AddComponentParameter(25, nameof(MudBlazor.MudInput<T>.AutoGrow),
                     AutoGrow);
-                __builder2.AddComponentParameter(26, nameof(MudBlazor.MudInput<T>.Clearable),
+                content.AddComponentParameter(26, nameof(MudBlazor.MudInput<T>.Clearable),
                     Clearable);
-                __builder2.AddComponentParameter(66, nameof(MudBlazor.MudInput<T>.Converter),
+                content.AddComponentParameter(66, nameof(MudBlazor.MudInput<T>.Converter),
                     Converter);
-                __builder2.AddComponentParameter(27, nameof(MudBlazor.MudInput<T>.Culture),
+                content.AddComponentParameter(27, nameof(MudBlazor.MudInput<T>.Culture),
                     Culture);
-                __builder2.AddComponentParameter(28, nameof(MudBlazor.MudInput<T>.Disabled),
+                content.AddComponentParameter(28, nameof(MudBlazor.MudInput<T>.Disabled),
                     Disabled);
-                __builder2.AddComponentParameter(29, nameof(MudBlazor.MudInput<T>.HelperText),
+                content.AddComponentParameter(29, nameof(MudBlazor.MudInput<T>.HelperText),
                     HelperText);
-                __builder2.AddComponentParameter(30, nameof(MudBlazor.MudInput<T>.HelperTextOnFocus),
+                content.AddComponentParameter(30, nameof(MudBlazor.MudInput<T>.HelperTextOnFocus),
                     HelperTextOnFocus);
-                __builder2.AddComponentParameter(31, nameof(MudBlazor.MudInput<T>.Immediate),
+                content.AddComponentParameter(31, nameof(MudBlazor.MudInput<T>.Immediate),
                     Immediate);
-                __builder2.AddComponentParameter(32, nameof(MudBlazor.MudInput<T>.InputId),
+                content.AddComponentParameter(32, nameof(MudBlazor.MudInput<T>.InputId),
                     InputId);
-                __builder2.AddComponentParameter(33, nameof(MudBlazor.MudInput<T>.InputMode),
+                content.AddComponentParameter(33, nameof(MudBlazor.MudInput<T>.InputMode),
                     InputMode);
-                __builder2.AddComponentParameter(34, nameof(MudBlazor.MudInput<T>.InputType),
+                content.AddComponentParameter(34, nameof(MudBlazor.MudInput<T>.InputType),
                     InputType);
-                __builder2.AddComponentParameter(35, nameof(MudBlazor.MudInput<T>.KeyDownPreventDefault),
+                content.AddComponentParameter(35, nameof(MudBlazor.MudInput<T>.KeyDownPreventDefault),
                     KeyDownPreventDefault);
-                __builder2.AddComponentParameter(36, nameof(MudBlazor.MudInput<T>.KeyUpPreventDefault),
+                content.AddComponentParameter(36, nameof(MudBlazor.MudInput<T>.KeyUpPreventDefault),
                     KeyUpPreventDefault);
-                __builder2.AddComponentParameter(37, nameof(MudBlazor.MudInput<T>.Label),
+                content.AddComponentParameter(37, nameof(MudBlazor.MudInput<T>.Label),
                     Label);
-                __builder2.AddComponentParameter(38, nameof(MudBlazor.MudInput<T>.Lines),
+                content.AddComponentParameter(38, nameof(MudBlazor.MudInput<T>.Lines),
                     Lines);
-                __builder2.AddComponentParameter(39, nameof(MudBlazor.MudInput<T>.MaxLines),
+                content.AddComponentParameter(39, nameof(MudBlazor.MudInput<T>.MaxLines),
                     MaxLines);
-                __builder2.AddComponentParameter(40, nameof(MudBlazor.MudInput<T>.OnlyValidateIfDirty),
+                content.AddComponentParameter(40, nameof(MudBlazor.MudInput<T>.OnlyValidateIfDirty),
                     OnlyValidateIfDirty);
-                __builder2.AddComponentParameter(41, nameof(MudBlazor.MudInput<T>.Placeholder),
+                content.AddComponentParameter(41, nameof(MudBlazor.MudInput<T>.Placeholder),
                     Placeholder);
-                __builder2.AddComponentParameter(42, nameof(MudBlazor.MudInput<T>.ReadOnly),
+                content.AddComponentParameter(42, nameof(MudBlazor.MudInput<T>.ReadOnly),
                     ReadOnly);
-                __builder2.AddComponentParameter(43, nameof(MudBlazor.MudInput<T>.TextUpdateSuppression),
+                content.AddComponentParameter(43, nameof(MudBlazor.MudInput<T>.TextUpdateSuppression),
                     TextUpdateSuppression);
-                __builder2.AddComponentParameter(44, nameof(MudBlazor.MudInput<T>.AdornmentAriaLabel),
+                content.AddComponentParameter(44, nameof(MudBlazor.MudInput<T>.AdornmentAriaLabel),
                     AdornmentAriaLabel);
-                __builder2.AddComponentParameter(45, nameof(MudBlazor.MudInput<T>.AdornmentColor),
+                content.AddComponentParameter(45, nameof(MudBlazor.MudInput<T>.AdornmentColor),
                     AdornmentColor);
-                __builder2.AddComponentParameter(46, nameof(MudBlazor.MudInput<T>.ClearIcon),
+                content.AddComponentParameter(46, nameof(MudBlazor.MudInput<T>.ClearIcon),
                     ClearIcon);
                 // MudBlazor rich text fields are full width:
-                __builder2.AddComponentParameter(47, nameof(MudBlazor.MudInput<T>.FullWidth),
+                content.AddComponentParameter(47, nameof(MudBlazor.MudInput<T>.FullWidth),
                     true);
-                __builder2.AddComponentParameter(48, nameof(MudBlazor.MudInput<T>.IconSize),
+                content.AddComponentParameter(48, nameof(MudBlazor.MudInput<T>.IconSize),
                     IconSize);
-                __builder2.AddComponentParameter(49, nameof(MudBlazor.MudInput<T>.Margin),
+                content.AddComponentParameter(49, nameof(MudBlazor.MudInput<T>.Margin),
                     Margin);
-                __builder2.AddComponentParameter(50, nameof(MudBlazor.MudInput<T>.ShrinkLabel),
+                content.AddComponentParameter(50, nameof(MudBlazor.MudInput<T>.ShrinkLabel),
                     ShrinkLabel);
-                __builder2.AddComponentParameter(51, nameof(MudBlazor.MudInput<T>.Typo),
+                content.AddComponentParameter(51, nameof(MudBlazor.MudInput<T>.Typo),
                     Typo);
-                __builder2.AddComponentParameter(52, nameof(MudBlazor.MudInput<T>.Underline),
+                content.AddComponentParameter(52, nameof(MudBlazor.MudInput<T>.Underline),
                     Underline);
-                __builder2.AddComponentParameter(53, nameof(MudBlazor.MudInput<T>.Variant),
+                content.AddComponentParameter(53, nameof(MudBlazor.MudInput<T>.Variant),
                     Variant);
-                __builder2.AddComponentParameter(54, nameof(MudBlazor.MudInput<T>.Class),
+                content.AddComponentParameter(54, nameof(MudBlazor.MudInput<T>.Class),
                     "s-rich-textfield " + Class);
-                __builder2.AddComponentParameter(55, nameof(MudBlazor.MudInput<T>.Style),
+                content.AddComponentParameter(55, nameof(MudBlazor.MudInput<T>.Style),
                     Style);
-                __builder2.AddComponentParameter(56, nameof(MudBlazor.MudInput<T>.Tag),
+                content.AddComponentParameter(56, nameof(MudBlazor.MudInput<T>.Tag),
                     Tag);
-                __builder2.AddComponentParameter(57, nameof(MudBlazor.MudInput<T>.UserAttributes),
+                content.AddComponentParameter(57, nameof(MudBlazor.MudInput<T>.UserAttributes),
                     UserAttributes);
-                __builder2.AddComponentParameter(58, nameof(MudBlazor.MudInput<T>.OnAdornmentClick),
+                content.AddComponentParameter(58, nameof(MudBlazor.MudInput<T>.OnAdornmentClick),
                     EventCallback.Factory.Create<MouseEventArgs>(this, OnAdornmentClick));
-                __builder2.AddComponentParameter(59, nameof(MudBlazor.MudInput<T>.OnBlur),
+                content.AddComponentParameter(59, nameof(MudBlazor.MudInput<T>.OnBlur),
                     EventCallback.Factory.Create<FocusEventArgs>(this, OnBlur));
-                __builder2.AddComponentParameter(60, nameof(MudBlazor.MudInput<T>.OnClearButtonClick),
+                content.AddComponentParameter(60, nameof(MudBlazor.MudInput<T>.OnClearButtonClick),
                     EventCallback.Factory.Create<MouseEventArgs>(this, OnClearButtonClick));
-                __builder2.AddComponentParameter(61, nameof(MudBlazor.MudInput<T>.OnInternalInputChanged),
+                content.AddComponentParameter(61, nameof(MudBlazor.MudInput<T>.OnInternalInputChanged),
                     EventCallback.Factory.Create<ChangeEventArgs>(this, OnInternalInputChanged));
-                __builder2.AddComponentParameter(62, nameof(MudBlazor.MudInput<T>.OnKeyDown),
+                content.AddComponentParameter(62, nameof(MudBlazor.MudInput<T>.OnKeyDown),
                     EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyDown));
-                __builder2.AddComponentParameter(63, nameof(MudBlazor.MudInput<T>.OnKeyUp),
+                content.AddComponentParameter(63, nameof(MudBlazor.MudInput<T>.OnKeyUp),
                     EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyUp));
-                __builder2.AddComponentParameter(64, nameof(MudBlazor.MudInput<T>.ValueChanged),
+                content.AddComponentParameter(64, nameof(MudBlazor.MudInput<T>.ValueChanged),
                     EventCallback.Factory.Create<T>(this, ValueChanged));
                 if (Format is not null)
-                    __builder2.AddComponentParameter(67, nameof(MudBlazor.MudInput<T>.Format),
+                    content.AddComponentParameter(67, nameof(MudBlazor.MudInput<T>.Format),
                         Format);
-                __builder2.AddComponentReferenceCapture(65, value => { mudComponentRef = (MudBlazor.MudInput<T>)value; });
-                __builder2.CloseComponent();
+                content.AddComponentReferenceCapture(65, value => { mudComponentRef = (MudBlazor.MudInput<T>)value; });
+                content.CloseComponent();
             }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 }

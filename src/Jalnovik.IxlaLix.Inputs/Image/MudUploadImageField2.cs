@@ -142,15 +142,15 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
         return $"data:{file.ContentType};base64,{base64}";
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<MudField>(0);
-        __builder.AddComponentParameter(1, "Label", Label);
-        __builder.AddComponentParameter(2, "Variant", Variant);
-        __builder.AddComponentParameter(3, "Underline", false);
-        __builder.AddComponentParameter(4, "HelperText", HelperText);
-        __builder.AddAttribute(5, "ChildContent", (RenderFragment)BuildFileUpload);
-        __builder.CloseComponent();
+        builder.OpenComponent<MudField>(0);
+        builder.AddComponentParameter(1, "Label", Label);
+        builder.AddComponentParameter(2, "Variant", Variant);
+        builder.AddComponentParameter(3, "Underline", false);
+        builder.AddComponentParameter(4, "HelperText", HelperText);
+        builder.AddAttribute(5, "ChildContent", (RenderFragment)BuildFileUpload);
+        builder.CloseComponent();
     }
 
     private void BuildFileUpload(RenderTreeBuilder builder)
