@@ -116,7 +116,7 @@ namespace Jalnovik.IxlaLix.Inputs
 
             var newOffset = ShouldRenderTimeZoneSelector
                 ? TimeSpan.FromMinutes(offsetMinutes)
-                : (TimeZone ?? TimeZoneInfo.Local).GetUtcOffset(date.ToDateTime(time));
+                : EffectiveTimeZone.GetUtcOffset(date.ToDateTime(time));
 
             var newDateTime = date.ToDateTime(time);
             var newDto = new DateTimeOffset(newDateTime, newOffset);

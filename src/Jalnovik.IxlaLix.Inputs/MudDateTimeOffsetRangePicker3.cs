@@ -90,8 +90,8 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
   private TimeOnly startTime;
   private TimeOnly endTime;
 
-  private MudTextField<DateTime?> startDatePickerRef;
-  private MudTextField<DateTime?> endDatePickerRef;
+  private MudTextField<DateTime?> startDateTimeFieldRef;
+  private MudTextField<DateTime?> endDateTimeFieldRef;
   private MudSelect<int> timeZoneSelectRef;
 
   private DateTime? StartDateTimeBridge
@@ -105,11 +105,11 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
     {
       if (value.HasValue)
       {
-        // 1️⃣ Update the editable date fields FIRST
+        // Update the editable date fields first
         startDate = DateOnly.FromDateTime(value.Value);
         startTime = TimeOnly.FromDateTime(value.Value);
 
-        // 2️⃣ THEN recompute the canonical DateTimeOffset outputs
+        // then recompute the canonical DateTimeOffset outputs
         _ = RefreshDateTimeOffsetOutputsAsync();
       }
     }
@@ -197,7 +197,7 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
         stackContent.AddComponentParameter(18, "ValueChanged",
             EventCallback.Factory.Create<DateTime?>(this, value => { StartDateTimeBridge = value; }));
         stackContent.AddComponentReferenceCapture(19, component =>
-            startDatePickerRef = (MudTextField<DateTime?>)component);
+            startDateTimeFieldRef = (MudTextField<DateTime?>)component);
         stackContent.CloseComponent();
 
         stackContent.OpenComponent<MudTextField<DateTime?>>(21);
@@ -210,7 +210,7 @@ public class MudDateTimeOffsetRangePicker3 : ComponentBase
         stackContent.AddComponentParameter(28, "ValueChanged",
             EventCallback.Factory.Create<DateTime?>(this, value => { EndDateTimeBridge = value; }));
         stackContent.AddComponentReferenceCapture(29, component =>
-            endDatePickerRef = (MudTextField<DateTime?>)component);
+            endDateTimeFieldRef = (MudTextField<DateTime?>)component);
         stackContent.CloseComponent();
 
         if (ShouldRenderTimeZoneSelector)

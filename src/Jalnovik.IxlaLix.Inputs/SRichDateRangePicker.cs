@@ -175,7 +175,7 @@ public class SRichDateRangePicker : SRichInputBase
     /// <summary>
     /// null:  The maximum allowable range as a number of days.  Will let you select >= MaxDays.
     /// To have a maximum range of a fortnight, you'd set this to 14.
-    /// If ManDays is 14, selecting 1st of month has end of 14th day.
+    /// If MaxDays is 14, selecting 1st of month has end of 14th day.
     /// </summary>
     [Parameter]
     public int? MaxDays { get; set; }
