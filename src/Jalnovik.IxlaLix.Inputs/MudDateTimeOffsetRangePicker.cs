@@ -151,10 +151,8 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
             return;
         }
 
-        var offset = ShouldRenderTimeZoneSelector
-            ?TimeSpan.FromMinutes(offsetMinutes)
-            :EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
-        var endOffset = ShouldRenderTimeZoneSelector ? offset : EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
+        var offset = OffsetAt(startDate.ToDateTime(startTime));
+        var endOffset = OffsetAt(endDate.ToDateTime(endTime));
 
         var startLocal = ClampToDateTimeOffsetRange(startDate.ToDateTime(startTime), offset);
         var endLocal = ClampToDateTimeOffsetRange(endDate.ToDateTime(endTime), endOffset);
@@ -190,6 +188,11 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
     private TimeZoneInfo EffectiveTimeZone => TimeZone ?? TimeZoneInfo.Local;
     private bool ShouldRenderTimeZoneSelector => ShowTimeZoneSelector ?? TimeZone == null;
 
+    // The picked offset, or with the selector hidden the zone's offset at that clock time
+    private TimeSpan OffsetAt(DateTime clock) => ShouldRenderTimeZoneSelector
+        ? TimeSpan.FromMinutes(offsetMinutes)
+        : EffectiveTimeZone.GetUtcOffset(clock);
+
 
     private DateRange DateRangeBridge
     {
@@ -202,9 +205,7 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
                 startDate = DateOnly.FromDateTime(dt);
                 startTime = TimeOnly.FromDateTime(dt);
 
-                var offset = ShouldRenderTimeZoneSelector
-                    ?TimeSpan.FromMinutes(offsetMinutes)
-                    :EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
+                var offset = OffsetAt(startDate.ToDateTime(startTime));
 
                 var newStart = new DateTimeOffset(
                     DateTime.SpecifyKind(startDate.ToDateTime(startTime), DateTimeKind.Unspecified),
@@ -219,9 +220,7 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
                 var dt = value.End.Value.Date + endTime.ToTimeSpan();
                 endDate = DateOnly.FromDateTime(dt);
                 endTime = TimeOnly.FromDateTime(dt);
-                var offset = ShouldRenderTimeZoneSelector
-                    ?TimeSpan.FromMinutes(offsetMinutes)
-                    : EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
+                var offset = OffsetAt(endDate.ToDateTime(endTime));
 
                 var newEnd = new DateTimeOffset(
                     DateTime.SpecifyKind(endDate.ToDateTime(endTime), DateTimeKind.Unspecified),
@@ -260,10 +259,8 @@ public class MudDateTimeOffsetRangePicker : ComponentBase
 
     private async Task RefreshDateTimeOffsetOutputsAsync()
     {
-        var offset = ShouldRenderTimeZoneSelector
-            ? TimeSpan.FromMinutes(offsetMinutes)
-            : EffectiveTimeZone.GetUtcOffset(startDate.ToDateTime(startTime));
-        var endOffset = ShouldRenderTimeZoneSelector ? offset : EffectiveTimeZone.GetUtcOffset(endDate.ToDateTime(endTime));
+        var offset = OffsetAt(startDate.ToDateTime(startTime));
+        var endOffset = OffsetAt(endDate.ToDateTime(endTime));
 
         var newStart = new DateTimeOffset(DateTime.SpecifyKind(startDate.ToDateTime(startTime), DateTimeKind.Unspecified), offset);
         var newEnd = new DateTimeOffset(DateTime.SpecifyKind(endDate.ToDateTime(endTime), DateTimeKind.Unspecified), endOffset);
