@@ -101,12 +101,17 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
     }
 
     // Remove a selected file
-    void RemoveSelectedFile(IBrowserFile file)
+    async Task RemoveSelectedFile(IBrowserFile file)
     {
         var index = SelectedFiles.IndexOf(file);
         if (index >= 0)
         {
             SelectedFiles.RemoveAt(index);
+        }
+
+        if (OnChange.HasDelegate)
+        {
+            await OnChange.InvokeAsync(SelectedFiles);
         }
     }
 
@@ -118,10 +123,15 @@ public class MudFileUploadDragDrop2<T> : MudFileUpload<T>
         await ExistingFileUrlsChanged.InvokeAsync(ExistingFileUrls);
     }
 
-    void OnClearInputFilesClick()
+    async Task OnClearInputFilesClick()
     {
         SelectedFiles.Clear();
         ClearDragClass();
+
+        if (OnChange.HasDelegate)
+        {
+            await OnChange.InvokeAsync(SelectedFiles);
+        }
     }
 
     private void SetDragClass()

@@ -84,13 +84,17 @@ public partial class MudUploadImageField<T> : MudFileUpload<T>
         }
     }
 
-    private void RemoveSelectedFile(IBrowserFile file)
+    private async Task RemoveSelectedFile(IBrowserFile file)
     {
         var index = SelectedFiles.IndexOf(file);
         if (index >= 0)
         {
             SelectedFiles.RemoveAt(index);
         }
+        FilePreviewUrls.Remove(file);
+
+        if (OnChange.HasDelegate)
+            await OnChange.InvokeAsync(SelectedFiles);
     }
 
     private async Task RemoveExistingFile(string url)
@@ -99,10 +103,14 @@ public partial class MudUploadImageField<T> : MudFileUpload<T>
         await ExistingFileUrlsChanged.InvokeAsync(ExistingFileUrls);
     }
 
-    private void OnClearInputFilesClick()
+    private async Task OnClearInputFilesClick()
     {
         SelectedFiles.Clear();
+        FilePreviewUrls.Clear();
         ClearDragClass();
+
+        if (OnChange.HasDelegate)
+            await OnChange.InvokeAsync(SelectedFiles);
     }
 
     #endregion

@@ -64,7 +64,7 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
 
                 SelectedFiles.Clear();
                 await FileUpload!.ClearAsync();
-                SelectedFiles.Add(readOnlyFiles[0]);
+                SelectedFiles.AddRange(readOnlyFiles);
             }
             else
             {
@@ -98,19 +98,25 @@ public class MudUploadImageField2<T> : MudFileUpload<T>
         StateHasChanged();
     }
 
-    private void RemoveSelectedFile(IBrowserFile file)
+    private async Task RemoveSelectedFile(IBrowserFile file)
     {
         var index = SelectedFiles.IndexOf(file);
         if (index >= 0)
         {
             SelectedFiles.RemoveAt(index);
         }
+        FilePreviewUrls.Remove(file);
+
+        if (OnChange.HasDelegate)
+        {
+            await OnChange.InvokeAsync(SelectedFiles);
+        }
     }
 
     private async Task RemoveExistingFile(string url)
     {
         ExistingFileUrls.Remove(url);
-        await ExistingFileUrlsChanged.InvokeAsync(ExistingFileUrls).ConfigureAwait(false);
+        await ExistingFileUrlsChanged.InvokeAsync(ExistingFileUrls);
 
         if (OnChange.HasDelegate)
         {
