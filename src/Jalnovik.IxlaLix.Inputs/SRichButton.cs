@@ -150,16 +150,12 @@ namespace Jalnovik.IxlaLix.Inputs
         public Dictionary<string, object> UserAttributes { get; set; } = new Dictionary<string, object>();
 
 
-        protected override void OnInitialized()
-        {
-            base.OnInitialized();
-
-            this.Style = String.IsNullOrEmpty(this.Style) ? "min-width:80px" : "min-width:80px;" + this.Style;
-        }
-
         protected override void OnParametersSet()
         {
             base.OnParametersSet();
+
+            if (this.Style?.StartsWith("min-width:80px") != true)
+                this.Style = String.IsNullOrEmpty(this.Style) ? "min-width:80px" : "min-width:80px;" + this.Style;
 
             if (this.UserAttributes.ContainsKey("onclick"))
                 this.UserAttributes.Remove("onclick");
@@ -180,6 +176,8 @@ namespace Jalnovik.IxlaLix.Inputs
                 this.Variant = this.UserUIPreferences.CurrentAppTheme.FormVariant;
             if (!disableRowBreakpointWasSet)
                 this.DisableRowBreakpoint = true;
+            if (!parameters.TryGetValue(nameof(HtmlTag), out string _))
+                this.HtmlTag = "button";
 
             // call the base class
             await base.SetParametersAsync(parameters).ConfigureAwait(false);

@@ -310,10 +310,11 @@ public class SRichDatePicker : SRichInputBase
     [Parameter]
     public EventCallback<string> TextChanged { get; set; }
 
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        base.OnInitialized();
-        Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
+        base.OnParametersSet();
+        if (Style?.StartsWith("min-width:80px") != true)
+            Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
     }
 
     [Inject]
@@ -431,6 +432,7 @@ public class SRichDatePicker : SRichInputBase
             content.AddComponentParameter(74, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, DateChanged));
             content.AddComponentParameter(76, "PickerMonth", PickerMonth);
             content.AddComponentParameter(77, "PickerMonthChanged", EventCallback.Factory.Create<DateTime?>(this, month => { PickerMonth = month; return PickerMonthChanged.InvokeAsync(month); }));
+            content.AddComponentParameter(78, "TextChanged", EventCallback.Factory.Create<string>(this, TextChanged));
             content.AddComponentReferenceCapture(75, value => mudComponentRef = (MudDatePicker)value);
             content.CloseComponent();
         }));

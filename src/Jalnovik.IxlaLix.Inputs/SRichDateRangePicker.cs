@@ -403,9 +403,10 @@ public class SRichDateRangePicker : SRichInputBase
     [Parameter]
     public EventCallback<string> TextChanged { get; set; }
 
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        this.Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + this.Style;
+        if (this.Style?.StartsWith("min-width:80px") != true)
+            this.Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + this.Style;
     }
     public async override Task SetParametersAsync(ParameterView parameters)
     {
@@ -520,6 +521,7 @@ public class SRichDateRangePicker : SRichInputBase
         builder.AddComponentParameter(83, "PickerClosed", EventCallback.Factory.Create(this, PickerClosed));
         builder.AddComponentParameter(84, "PickerMonthChanged", EventCallback.Factory.Create(this, PickerMonthChanged));
         builder.AddComponentParameter(85, "PickerOpened", EventCallback.Factory.Create(this, PickerOpened));
+        builder.AddComponentParameter(87, "TextChanged", EventCallback.Factory.Create(this, TextChanged));
         builder.AddComponentReferenceCapture(86, value => mudComponentRef = (MudDateRangePicker)value);
         builder.CloseComponent();
     }

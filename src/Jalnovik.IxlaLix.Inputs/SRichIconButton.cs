@@ -95,6 +95,10 @@ public class SRichIconButton : SRichInputBase
         {
             Variant = UserUIPreferences.CurrentAppTheme.FormVariant;
         }
+        if (!parameters.TryGetValue<string>("HtmlTag", out _))
+        {
+            HtmlTag = "button";
+        }
 
         await base.SetParametersAsync(parameters).ConfigureAwait(false);
     }

@@ -401,10 +401,11 @@ namespace Jalnovik.IxlaLix.Inputs
         [Parameter]
         public bool Modal { get; set; } = MudGlobal.PopoverDefaults.ModalOverlay;
 
-        protected override void OnInitialized()
+        protected override void OnParametersSet()
         {
-            base.OnInitialized();
-            Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
+            base.OnParametersSet();
+            if (Style?.StartsWith("min-width:80px") != true)
+                Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
         }
 
         public override async Task SetParametersAsync(ParameterView parameters)

@@ -14,13 +14,14 @@ namespace Jalnovik.IxlaLix.Inputs;
 public class SRichSlider<T> : SRichInputBase where T : struct, System.Numerics.INumber<T>
 {
     /// <summary>
-    /// Called when the component is initialized.
-    /// Prefixes the style with a minimum width.
+    /// Called when parameters are set.
+    /// Prefixes the style with a minimum width, unless it already has it.
     /// </summary>
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        base.OnInitialized();
-        Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
+        base.OnParametersSet();
+        if (Style?.StartsWith("min-width:80px") != true)
+            Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
     }
 
     /// <summary>
@@ -104,7 +105,7 @@ public class SRichSlider<T> : SRichInputBase where T : struct, System.Numerics.I
     /// The maximum value of the slider.
     /// </summary>
     [Parameter]
-    public T Max { get; set; }
+    public T Max { get; set; } = T.CreateTruncating(100);
 
     /// <summary>
     /// The minimum value of the slider
@@ -116,7 +117,7 @@ public class SRichSlider<T> : SRichInputBase where T : struct, System.Numerics.I
     /// The steps at which the slider moves. Must be a non-negative value.
     /// </summary>
     [Parameter]
-    public T Step { get; set; }
+    public T Step { get; set; } = T.One;
 
     /// <summary>
     /// Disables the slider if set to true.

@@ -185,13 +185,14 @@ public class SRichTextArea<T> : SRichInputBase
     [Parameter]
     public EventCallback<T?> ValueChanged { get; set; }
 
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        base.OnInitialized();
+        base.OnParametersSet();
 
-        Style = string.IsNullOrEmpty(Style) ?
-            "min-width:80px; width: 100%":
-            $"min-width:80px; width: 100%; {Style}";
+        if (Style?.StartsWith("min-width:80px; width: 100%") != true)
+            Style = string.IsNullOrEmpty(Style) ?
+                "min-width:80px; width: 100%":
+                $"min-width:80px; width: 100%; {Style}";
     }
 
     public override async Task SetParametersAsync(ParameterView parameters)

@@ -480,11 +480,12 @@ namespace Jalnovik.IxlaLix.Inputs
 
 
 
-		protected override void OnInitialized()
+		protected override void OnParametersSet()
 		{
-			base.OnInitialized();
+			base.OnParametersSet();
 			
-			Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
+			if (Style?.StartsWith("min-width:80px") != true)
+				Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
 		}
 
 		
@@ -588,6 +589,7 @@ namespace Jalnovik.IxlaLix.Inputs
 			builder.AddComponentParameter(64, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick));
 			builder.AddComponentParameter(65, "PickerClosed", PickerClosed);
 			builder.AddComponentParameter(66, "PickerOpened", PickerOpened);
+			builder.AddComponentParameter(68, "TextChanged", TextChanged);
 			builder.AddComponentReferenceCapture(67, reference => mudComponentRef = (MudTimePicker)reference);
 			builder.CloseComponent();
 		}

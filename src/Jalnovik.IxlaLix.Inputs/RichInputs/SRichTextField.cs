@@ -139,7 +139,7 @@ public class SRichTextField<T> : SRichInputBase
 
     [Parameter] public bool ReadOnly { get; set; }
 
-    [Parameter] public bool FullWidth { get; set; }
+    [Parameter] public bool FullWidth { get; set; } = true;
 
     [Parameter] public Typo Typo { get; set; }
 
@@ -166,10 +166,11 @@ public class SRichTextField<T> : SRichInputBase
 
     [Parameter] public EventCallback<string> TextChanged { get; set; }
     #endregion
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        base.OnInitialized();
-        Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
+        base.OnParametersSet();
+        if (Style?.StartsWith("min-width:80px") != true)
+            Style = string.IsNullOrEmpty(Style) ? "min-width:80px" : "min-width:80px;" + Style;
 
     }
 
@@ -244,7 +245,7 @@ public class SRichTextField<T> : SRichInputBase
             content.AddComponentParameter(46, "AdornmentAriaLabel", AdornmentAriaLabel);
             content.AddComponentParameter(47, "AdornmentColor", AdornmentColor);
             content.AddComponentParameter(48, "ClearIcon", ClearIcon);
-            content.AddComponentParameter(49, "FullWidth", true);
+            content.AddComponentParameter(49, "FullWidth", FullWidth);
             content.AddComponentParameter(50, "IconSize", IconSize);
             content.AddComponentParameter(51, "Margin", Margin);
             content.AddComponentParameter(52, "ShrinkLabel", ShrinkLabel);
