@@ -24,6 +24,7 @@ namespace Jalnovik.IxlaLix.Inputs
 
         protected override void OnParametersSet()
         {
+            base.OnParametersSet();
         }
 
 
@@ -34,8 +35,7 @@ namespace Jalnovik.IxlaLix.Inputs
         /// </summary>
         private async Task OnValueChanged(string updatedContent)
         {
-            Value = updatedContent;
-            await this.ValueChanged.InvokeAsync(Value);
+            await SetValueAsync(updatedContent);
         }
     }
 
